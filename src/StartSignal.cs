@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+/// <summary>
+/// Carries no payload.
+/// </summary>
+public class StartSignal:Signal
+{
+}
