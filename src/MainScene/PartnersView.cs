@@ -72,10 +72,10 @@ namespace MainScene
                 {
                     // Each loop starts after a random 0 to 1.7 second delay so partners do not
                     // attack in sync.
-                    StartCoroutine(RandomDelay(() =>
+                    // The delay is stored under the id too, so a poll during the delay starts no
+                    // second loop and a StopAttackLoop during the delay cancels it.
+                    partnerAttackloop[id] = StartCoroutine(RandomDelay(() =>
                     {
-                        // The id is only stored when the delay ends, so a StopAttackLoop during
-                        // the delay cannot cancel this loop.
                         partnerAttackloop[id] = StartCoroutine(attackLoop(time, id, oncomplete));
                     }));
                 }

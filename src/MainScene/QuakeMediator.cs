@@ -4,7 +4,6 @@ using UnityEngine;
 using strange.extensions.context.api;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
-using ConfigModels;
 namespace MainScene
 {
     public class QuakeMediator:Mediator

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 using DG.Tweening;
-using ConfigModels;
 namespace MainScene
 {
     public class QuakeView:View

@@ -1,4 +1,3 @@
-using Main;
 
 namespace MainScene
 {

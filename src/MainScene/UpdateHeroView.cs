@@ -1,4 +1,3 @@
-using Main;
 using MainScene;
 using System;
 using System.Collections;
