@@ -14,6 +14,7 @@ namespace DG.Tweening
 			if (instance != null)
 				return;
 			var go = new GameObject("[DOTween]");
+			go.hideFlags = HideFlags.HideAndDontSave;
 			Object.DontDestroyOnLoad(go);
 			instance = go.AddComponent<TweenRunner>();
 		}

@@ -1,0 +1,33 @@
+using System;
+using MainScene;
+using UnityEngine;
+using Xunit;
+
+// The game keeps much static state: the tests run one at a time, each from a known state.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Game
+{
+	static int scenes;
+
+	/// <summary>
+	/// Loads a fresh scene that build fills; only DontDestroyOnLoad objects survive from before.
+	/// </summary>
+	public static void Scene(Action build)
+	{
+		string name = "test" + (++scenes);
+		EngineHost.RegisterScene(name, build);
+		EngineHost.LoadScene(name);
+	}
+
+	/// <summary>
+	/// The main context as MainContextRoot starts it: models, signals and commands, no views.
+	/// </summary>
+	public static MainContext Context()
+	{
+		Scene(() => new GameObject("ExecuteQueues").AddComponent<ExecuteQueues>());
+		var context = new MainContext();
+		context.Start();
+		return context;
+	}
+}
