@@ -19,10 +19,11 @@ public static class WorldDirection
 		_left = Quaternion.identity;
 		_right = Quaternion.identity;
 
+		// Each turns forward onto the direction it names: left is -x, right is +x.
 		_up.SetFromToRotation(Vector3.forward, Vector3.up);
 		_down.SetFromToRotation(Vector3.forward, -Vector3.up);
-		_left.SetFromToRotation(Vector3.forward, Vector3.right);
-		_right.SetFromToRotation(Vector3.forward, -Vector3.right);
+		_left.SetFromToRotation(Vector3.forward, -Vector3.right);
+		_right.SetFromToRotation(Vector3.forward, Vector3.right);
 	}
 
 	public static Quaternion up{get {return _up;}}

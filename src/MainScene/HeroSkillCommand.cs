@@ -28,8 +28,8 @@ namespace MainScene
 				heroSkillSignal.Dispatch(GameEvent.SkillEvent.Refresh, id);
 				break;
 			case GameEvent.SkillEvent.Uplevel:
-				int level = hero.skillLevel.ContainsKey(id) ? hero.skillLevel[id] : 0;
-				if(level < cfg.price.Count && hero.Buy(cfg.price[level]))
+				if(hero.skillLevel.ContainsKey(id) && hero.skillLevel[id] < cfg.price.Count
+					&& hero.Buy(cfg.price[hero.skillLevel[id]]))
 				{
 					hero.UpSkillLevel(id);
 				}

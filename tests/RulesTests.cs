@@ -1,0 +1,292 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using MainScene;
+using UnityEngine;
+using Xunit;
+
+public class RulesTests
+{
+	static void NoBuffs()
+	{
+		((IDictionary)typeof(GlobalProperty).GetField("buffs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+	}
+
+	static void Queues()
+	{
+		Game.Scene(() => new GameObject("ExecuteQueues").AddComponent<ExecuteQueues>());
+		EngineHost.Frame();
+	}
+
+	[Fact]
+	public void GlobalPropertyDefaultsByKind()
+	{
+		NoBuffs();
+		foreach (string key in new[] { "17202", "17303", "17601" })
+		{
+			Assert.Equal(1, GlobalProperty.GetBuff(key));
+			Assert.Equal(1, GlobalProperty.GetBuff("13101", key));
+		}
+		Assert.Equal(0, GlobalProperty.GetBuff("17201"));
+		Assert.Equal(0, GlobalProperty.GetBuff("13101", "17302"));
+	}
+
+	[Fact]
+	public void GlobalPropertyCombinesAndCleans()
+	{
+		NoBuffs();
+		GlobalProperty.UpdateBuff("a", "17202", 0.9);
+		GlobalProperty.UpdateBuff("b", "17202", 0.5);
+		GlobalProperty.UpdateBuff("a", "17201", 2);
+		GlobalProperty.UpdateBuff("b", "17201", 3);
+		GlobalProperty.UpdateBuff("a", "17201", 4);
+		Assert.Equal(0.45, GlobalProperty.GetBuff("17202"), 9);
+		Assert.Equal(7, GlobalProperty.GetBuff("17201"));
+		Assert.Equal(0.9, GlobalProperty.GetBuff("a", "17202"));
+
+		GlobalProperty.CleanBindIdBuff("a", "17201");
+		Assert.Equal(3, GlobalProperty.GetBuff("17201"));
+		Assert.Equal(0.45, GlobalProperty.GetBuff("17202"), 9);
+		GlobalProperty.CleanBindIdBuff("b");
+		Assert.Equal(0, GlobalProperty.GetBuff("17201"));
+		Assert.Equal(0.9, GlobalProperty.GetBuff("17202"));
+		NoBuffs();
+	}
+
+	[Fact]
+	public void ExecuteQueuesRunsDueActionsOnTheMainThread()
+	{
+		Queues();
+		var log = new List<string>();
+		int thread = 0;
+		ExecuteQueues.Push(() => { log.Add("now"); ExecuteQueues.Push(() => log.Add("next")); });
+		ExecuteQueues.Push(() => log.Add("late"), 0.3f);
+		Task.Run(() => ExecuteQueues.Push(() => thread = Environment.CurrentManagedThreadId)).Wait();
+		Assert.Empty(log);
+		EngineHost.Frame();
+		Assert.Equal(new[] { "now" }, log);
+		Assert.Equal(Environment.CurrentManagedThreadId, thread);
+		EngineHost.Frame();
+		Assert.Equal(new[] { "now", "next" }, log);
+		EngineHost.Run(0.4f);
+		Assert.Equal(new[] { "now", "next", "late" }, log);
+	}
+
+	[Fact]
+	public void ExecuteQueuesRunsEarliestFirstAndSurvivesAThrow()
+	{
+		Queues();
+		var log = new List<string>();
+		ExecuteQueues.Push(() => log.Add("b"), 0.05f);
+		ExecuteQueues.Push(() => { throw new InvalidOperationException(); }, 0.02f);
+		ExecuteQueues.Push(() => log.Add("a"), 0.01f);
+		Thread.Sleep(100);
+		EngineHost.Frame();
+		Assert.Equal(new[] { "a", "b" }, log);
+	}
+
+	[Fact]
+	public void ShippedConfigsLoad()
+	{
+		var skills = ReadProtoBuffConfig.ReadDataConfig<HeroSkillsConfig.HeroSkills>("HeroSkillsConfig");
+		var partners = ReadProtoBuffConfig.ReadDataConfig<PartnerConfig.Partners>("PartnerConfig");
+		var quakes = ReadProtoBuffConfig.ReadDataConfig<QuakeConfig.QuakeConfig>("QuakeConfig");
+		Assert.Equal(new[] { "14101", "14102", "14103", "14104", "14105", "14106", "14107" }, skills.skills.Select(s => s.id));
+		Assert.Equal(new[] { "13101", "13102", "13103" }, partners.partnerConfig.Select(p => p.id));
+		Assert.Equal(new[] { "15101", "15102", "15103" }, quakes.quakeList.Select(q => q.id));
+	}
+
+	[Fact]
+	public void HeroLevelCosts()
+	{
+		NoBuffs();
+		var hero = new HeroModel();
+		hero.UpCopper(hero.upmoney * 0.999);
+		hero.Uplevel();
+		Assert.Equal(1, hero.level);
+		hero.Buy(hero.copper);
+		hero.UpCopper(hero.upmoney);
+		hero.Uplevel();
+		Assert.Equal(2, hero.level);
+		Assert.Equal(0, hero.copper);
+
+		double three = hero.multiUpMoney(3);
+		double sum = 0;
+		var single = new HeroModel();
+		single.UpCopper(1000);
+		single.Uplevel();
+		for (int i = 0; i < 3; i++)
+		{
+			sum += single.upmoney;
+			single.Uplevel();
+		}
+		Assert.Equal(sum, three, 9);
+		hero.UpCopper(three * 0.999);
+		hero.Uplevel(3);
+		Assert.Equal(2, hero.level);
+		hero.Buy(hero.copper);
+		hero.UpCopper(three);
+		hero.Uplevel(3);
+		Assert.Equal(5, hero.level);
+
+		GlobalProperty.UpdateBuff("13102", "17202", 0.5);
+		hero.UpCopper(hero.upmoney * 0.5);
+		hero.Uplevel();
+		hero.UpCopper(hero.multiUpMoney(2) * 0.5);
+		hero.Uplevel(2);
+		Assert.Equal(8, hero.level);
+		Assert.Equal(0, hero.copper);
+		NoBuffs();
+	}
+
+	[Fact]
+	public void MonsterCheckpointsAndBoss()
+	{
+		NoBuffs();
+		var m = new MonsterModel();
+		m.SmallCheckpoint = 5;
+		Assert.Equal(1, m.SmallCheckpoint);
+		for (int i = 0; i < 9; i++)
+		{
+			m.SmallCheckpoint = 0;
+		}
+		Assert.True(m.isBOSS);
+		Assert.Equal(10, MonsterModel.sSmallCheckpoint);
+		Assert.Equal(2 * 18.496 * Math.Exp(0.4511), m.HP, 6);
+		m.SmallCheckpoint = 0;
+		Assert.Equal(0, m.SmallCheckpoint);
+		Assert.Equal(2, m.BigCheckpoint);
+		Assert.Equal(2, MonsterModel.sBigCheckpoint);
+		Assert.Equal(18.496 * Math.Exp(0.4511 * 2), m.HP, 6);
+
+		GlobalProperty.UpdateBuff("16104", "17101", -0.02);
+		for (int i = 0; i < 8; i++)
+		{
+			m.SmallCheckpoint = 0;
+		}
+		Assert.True(m.isBOSS);
+		NoBuffs();
+
+		m = new MonsterModel();
+		for (int i = 0; i < 11 * 5000; i++)
+		{
+			m.SmallCheckpoint = 0;
+		}
+		Assert.Equal(5000, m.BigCheckpoint);
+	}
+
+	[Fact]
+	public void MonsterBossFailureLoopsUntilChallenged()
+	{
+		NoBuffs();
+		var m = new MonsterModel();
+		m.ChallengeBossFailure();
+		for (int i = 0; i < 25; i++)
+		{
+			m.SmallCheckpoint = 0;
+			Assert.False(m.isBOSS);
+		}
+		Assert.Equal(1, m.BigCheckpoint);
+		Assert.Equal(7, m.SmallCheckpoint);
+
+		m.ChallengeBoss();
+		Assert.True(m.isBOSS);
+		Assert.False(m.challengeBossFailure);
+		Assert.Equal(m.MaxHP, m.HP);
+		Assert.Equal(1, m.BigCheckpoint);
+		m.SmallCheckpoint = 0;
+		Assert.Equal(2, m.BigCheckpoint);
+	}
+
+	[Fact]
+	public void PartnerLevelsWrapAndCost()
+	{
+		NoBuffs();
+		var pm = new PartnersModel();
+		pm.Reset();
+		pm.Add("13101", 999, 999);
+		pm.Add("13102", 1, 1);
+		IPartners p = pm.GetPlayerPartner("13101");
+		p.UpLevel(1);
+		Assert.Equal(1000, p.level);
+		p.UpLevel(2);
+		Assert.Equal(2, p.level);
+		Assert.Equal(1002, p.resetlevel);
+
+		IPartners q = pm.GetPlayerPartner("13102");
+		double three = q.multiUpMoney(3);
+		double sum = 0;
+		for (int i = 0; i < 3; i++)
+		{
+			sum += q.upmoney;
+			q.UpLevel();
+		}
+		Assert.Equal(sum, three, 6);
+		Assert.Equal(4, q.level);
+		pm.Reset();
+		NoBuffs();
+	}
+
+	[Fact]
+	public void PartnerDeathLastsTheReviveTime()
+	{
+		NoBuffs();
+		var pm = new PartnersModel();
+		pm.Reset();
+		pm.Add("13101", 1, 1);
+		IPartners p = pm.GetPlayerPartner("13101");
+		Assert.False(p.isDeath);
+		p.setDeath();
+		Assert.True(p.isDeath);
+		p.Revive();
+		Assert.False(p.isDeath);
+
+		GlobalProperty.UpdateBuff("16104", "17301", -100);
+		p.setDeath();
+		Thread.Sleep(20);
+		Assert.False(p.isDeath);
+		pm.Reset();
+		NoBuffs();
+	}
+
+	[Fact]
+	public void QuakeDrawPrices()
+	{
+		var qm = new QuakeModel();
+		Assert.Equal(new long[] { 1, 3, 6, -1 }, Enumerable.Range(0, 4).Select(qm.getNextPrice));
+	}
+
+	[Fact]
+	public void SkillCooldownAndEffectTime()
+	{
+		NoBuffs();
+		var sm = new HeroSkillStatusModel();
+		sm.UseSkill("14101");
+		DateTime used = sm.UseTime["14101"];
+		Assert.False(sm.SkillReady("14101"));
+		Assert.InRange(sm.RemainingEffectiveTime("14101"), 14, 15);
+		Assert.Equal(75, (sm.LogTime["14101"] - used).TotalSeconds);
+		Thread.Sleep(10);
+		sm.UseSkill("14101");
+		Assert.Equal(used, sm.UseTime["14101"]);
+		Assert.Equal(0, sm.RemainingEffectiveTime("14103"));
+
+		GlobalProperty.UpdateBuff("15102", "17701", 0.5);
+		GlobalProperty.UpdateBuff("15103", "17702", -0.5);
+		Assert.InRange(sm.RemainingEffectiveTime("14101"), 21, 22);
+		sm.Reset();
+		Assert.True(sm.SkillReady("14101"));
+		sm.UseSkill("14101");
+		Assert.Equal(30 + 22, (sm.LogTime["14101"] - sm.UseTime["14101"]).TotalSeconds);
+
+		GlobalProperty.UpdateBuff("15103", "17702", -2);
+		sm.Reset();
+		sm.UseSkill("14101");
+		Assert.Equal(60 + 22, (sm.LogTime["14101"] - sm.UseTime["14101"]).TotalSeconds);
+		NoBuffs();
+	}
+}
