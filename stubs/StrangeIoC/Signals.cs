@@ -45,7 +45,6 @@ namespace strange.extensions.signal.impl
 
 	public class Signal : BaseSignal
 	{
-		public event Action Listener { add { AddListener(value); } remove { RemoveListener(value); } }
 		public void AddListener(Action callback) { Add(callback, v => callback()); }
 		public void RemoveListener(Action callback) { Remove(callback); }
 		public void Dispatch() { DispatchValues(new object[0]); }

@@ -33,12 +33,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return go.CompareTag(tag);
 		}
 
 		public T GetComponent<T>()
@@ -46,59 +40,14 @@ namespace UnityEngine
 			return go.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return go.GetComponent(type);
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return go.GetComponentInChildren<T>();
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			return go.GetComponentInChildren<T>(includeInactive);
-		}
-
 		public T[] GetComponentsInChildren<T>()
 		{
 			return go.GetComponentsInChildren<T>();
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			return go.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return go.GetComponentInParent<T>();
-		}
-
-		public void SendMessage(string methodName)
-		{
-			go.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			go.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			go.SendMessage(methodName, value, options);
-		}
-
-		public void SendMessageUpwards(string methodName)
-		{
-			go.SendMessageUpwards(methodName);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			go.SendMessageUpwards(methodName, value, options);
 		}
 	}
 
@@ -186,12 +135,6 @@ namespace UnityEngine
 			set { localPos = parentT is null ? value : value - parentT.position; }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return localRot; }
-			set { localRot = value; }
-		}
-
 		public Quaternion rotation
 		{
 			get { return parentT is null ? localRot : parentT.rotation * localRot; }
@@ -202,12 +145,6 @@ namespace UnityEngine
 		{
 			get { return localScl; }
 			set { localScl = value; }
-		}
-
-		public Transform parent
-		{
-			get { return parentT; }
-			set { SetParent(value); }
 		}
 
 		public Transform root
@@ -224,11 +161,6 @@ namespace UnityEngine
 		public int childCount
 		{
 			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
 		}
 
 		public void SetParent(Transform parent)
@@ -294,7 +226,6 @@ namespace UnityEngine
 	public sealed class RectTransform : Transform
 	{
 		private Vector2 size = new Vector2(100f, 100f);
-		private Vector2 pivotPoint = new Vector2(0.5f, 0.5f);
 
 		internal RectTransform()
 		{
@@ -318,17 +249,6 @@ namespace UnityEngine
 			set { size = value; }
 		}
 
-		public Vector2 pivot
-		{
-			get { return pivotPoint; }
-			set { pivotPoint = value; }
-		}
-
-		public Rect rect
-		{
-			get { return new Rect(-pivotPoint.x * size.x, -pivotPoint.y * size.y, size.x, size.y); }
-		}
-
 		internal override void CopyTo(Transform other)
 		{
 			base.CopyTo(other);
@@ -336,7 +256,6 @@ namespace UnityEngine
 			if (!(r is null))
 			{
 				r.size = size;
-				r.pivotPoint = pivotPoint;
 			}
 		}
 	}
@@ -391,63 +310,27 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 	}
 
 	public sealed class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 
-	// Keeps the parameters set on it (a trigger reads back as a bool); no animation ever plays.
+	// Keeps the parameters set on it; no animation ever plays.
 	public sealed class Animator : Behaviour
 	{
 		private Dictionary<string, int> ints = new Dictionary<string, int>();
 		private Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		private Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public void SetTrigger(string name)
 		{
 			bools[name] = true;
 		}
 
-		public void ResetTrigger(string name)
-		{
-			bools[name] = false;
-		}
-
-		public void SetBool(string name, bool value)
-		{
-			bools[name] = value;
-		}
-
-		public bool GetBool(string name)
-		{
-			bool v;
-			return bools.TryGetValue(name, out v) && v;
-		}
-
 		public void SetInteger(string name, int value)
 		{
 			ints[name] = value;
-		}
-
-		public int GetInteger(string name)
-		{
-			int v;
-			return ints.TryGetValue(name, out v) ? v : 0;
-		}
-
-		public void SetFloat(string name, float value)
-		{
-			floats[name] = value;
-		}
-
-		public float GetFloat(string name)
-		{
-			float v;
-			return floats.TryGetValue(name, out v) ? v : 0f;
 		}
 	}
 }

@@ -32,21 +32,16 @@ namespace UnityEngine.EventSystems
 		void OnEndDrag(PointerEventData eventData);
 	}
 
-	// One pointer's press: screen position, movement since the last event, and the camera of the press
+	// One pointer's press: screen position and the camera of the press
 	// (null: the UI is drawn straight on the screen).
 	public class PointerEventData
 	{
 		internal PointerEventData(Vector2 position)
 		{
 			this.position = position;
-			pressPosition = position;
 		}
 
 		public Vector2 position { get; set; }
-
-		public Vector2 pressPosition { get; set; }
-
-		public Vector2 delta { get; set; }
 
 		public Camera pressEventCamera
 		{

@@ -21,10 +21,6 @@ namespace UnityEngine
 		internal bool registered;
 		private string objectTag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, new Type[0])
 		{
 		}
@@ -52,20 +48,10 @@ namespace UnityEngine
 			get { return tr; }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public string tag
 		{
 			get { return objectTag; }
 			set { objectTag = value; }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return objectTag == tag;
 		}
 
 		public bool activeSelf
@@ -103,14 +89,6 @@ namespace UnityEngine
 			}
 			if (typeof(UIBehaviour).IsAssignableFrom(componentType))
 				MakeRect();
-			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type need in new[] { rc.m_Type0, rc.m_Type1 })
-				{
-					if (need != null && GetComponent(need) is null)
-						AddComponent(need);
-				}
-			}
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			Engine.Activate(c);
@@ -154,16 +132,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in comps)
-			{
-				if (type.IsInstanceOfType(c))
-					return c;
-			}
-			return null;
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return GetComponentInChildren<T>(false);
@@ -201,34 +169,6 @@ namespace UnityEngine
 				Collect(child.go, includeInactive, list);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = tr; !(t is null); t = t.parentT)
-			{
-				if (!t.go.activeInHierarchy)
-					continue;
-				T found = t.go.GetComponent<T>();
-				if (found != null)
-					return found;
-			}
-			return default(T);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver, false);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver, false);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			Engine.SendMessage(this, methodName, null, false, options, false);
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			Engine.SendMessage(this, methodName, value, true, options, false);
@@ -237,21 +177,6 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName)
 		{
 			Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver, true);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver, true);
-		}
-
-		public void SendMessageUpwards(string methodName, SendMessageOptions options)
-		{
-			Engine.SendMessage(this, methodName, null, false, options, true);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			Engine.SendMessage(this, methodName, value, true, options, true);
 		}
 
 		// An active object of the running scenes by name, or by a path "Root/Child/..." from a root.

@@ -69,9 +69,7 @@ namespace UnityEngine
 			double now = Engine.Now;
 			Time.frameDelta = Engine.lastFrame < 0 ? 0f : (float)(now - Engine.lastFrame);
 			Engine.lastFrame = now;
-			Time.time = (float)now;
 			Engine.frameCount++;
-			Time.frameCount = Engine.frameCount;
 
 			foreach (AsyncOperation op in Engine.loads.ToArray())
 			{
@@ -210,7 +208,6 @@ namespace UnityEngine
 		{
 			if (press == null)
 				press = new PointerEventData(screenPosition);
-			press.delta = screenPosition - press.position;
 			press.position = screenPosition;
 		}
 
@@ -712,11 +709,6 @@ namespace UnityEngine
 			get { return done; }
 		}
 
-		public float progress
-		{
-			get { return done ? 1f : 0.9f; }
-		}
-
 		public bool allowSceneActivation { get; set; } = true;
 	}
 
@@ -746,16 +738,7 @@ namespace UnityEngine
 			get { return inFixed ? fixedDeltaTime : frameDelta; }
 		}
 
-		public static float time { get; internal set; }
-
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-
-		public static int frameCount { get; internal set; }
-
-		public static float realtimeSinceStartup
-		{
-			get { return (float)Engine.Now; }
-		}
+		public static float fixedDeltaTime { get; } = 0.02f;
 	}
 
 	public class TextAsset : Object
@@ -771,20 +754,10 @@ namespace UnityEngine
 		{
 			get { return data; }
 		}
-
-		public string text
-		{
-			get { return System.Text.Encoding.UTF8.GetString(data); }
-		}
 	}
 
 	public static class Resources
 	{
-		public static Object Load(string path)
-		{
-			return Load(path, typeof(Object));
-		}
-
 		// A TextAsset from <app folder>/Resources/<path>.bytes, or null when there is none.
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -794,11 +767,6 @@ namespace UnityEngine
 			if (!File.Exists(file))
 				return null;
 			return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
 		}
 
 		public static void UnloadAsset(Object assetToUnload)
@@ -816,11 +784,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Console.Error.WriteLine(message);
-		}
-
-		public static void LogWarning(object message)
-		{
-			Console.Error.WriteLine("Warning: " + message);
 		}
 
 		public static void LogError(object message)

@@ -10,13 +10,6 @@ namespace UnityEngine
 	[Flags]
 	public enum HideFlags
 	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
 		DontSave = 52,
 		HideAndDontSave = 61
 	}
@@ -64,11 +57,6 @@ namespace UnityEngine
 			return !(x == y);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return o != null;
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			return Cloner.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
@@ -79,11 +67,6 @@ namespace UnityEngine
 			return Cloner.Instantiate(original, null, true, position, rotation);
 		}
 
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Cloner.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Instantiate((Object)original);
@@ -92,11 +75,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return (T)Instantiate((Object)original, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, parent);
 		}
 
 		// The object goes at the end of the frame (OnDisable, OnDestroy, then it compares equal to null).
@@ -139,25 +117,6 @@ namespace UnityEngine
 	{
 		public AddComponentMenu(string menuName)
 		{
-		}
-	}
-
-	// Adding a component with this attribute first adds the required components that are missing.
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type m_Type0;
-		public Type m_Type1;
-
-		public RequireComponent(Type requiredComponent)
-		{
-			m_Type0 = requiredComponent;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
 		}
 	}
 

@@ -6,28 +6,19 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
-		RGB24 = 3,
 		RGBA32 = 4,
-		ARGB32 = 5,
-		RGB565 = 7,
-		DXT1 = 10,
-		DXT5 = 12,
 		ETC_RGB4 = 34
 	}
 
 	public enum FilterMode
 	{
-		Point,
-		Bilinear,
+		Bilinear = 1,
 		Trilinear
 	}
 
 	public enum TextureWrapMode
 	{
-		Repeat,
-		Clamp
+		Repeat
 	}
 
 	public class Texture : Object
@@ -55,7 +46,6 @@ namespace UnityEngine
 		{
 			w = width;
 			h = height;
-			this.format = format;
 			pixels = new Color32[width * height];
 		}
 
@@ -68,8 +58,6 @@ namespace UnityEngine
 		{
 			get { return h; }
 		}
-
-		public TextureFormat format { get; private set; }
 
 		// Decodes a PNG (or other image StbImageSharp reads); the texture takes the image's size.
 		public bool LoadImage(byte[] data)
@@ -87,7 +75,6 @@ namespace UnityEngine
 			}
 			w = img.Width;
 			h = img.Height;
-			format = TextureFormat.RGBA32;
 			pixels = new Color32[w * h];
 			for (int y = 0; y < h; y++)
 			{
@@ -112,25 +99,8 @@ namespace UnityEngine
 				pixels[i] = colors[i];
 		}
 
-		public Color GetPixel(int x, int y)
-		{
-			x = Math.Clamp(x, 0, w - 1);
-			y = Math.Clamp(y, 0, h - 1);
-			return pixels[y * w + x];
-		}
-
-		public void SetPixel(int x, int y, Color color)
-		{
-			if (x >= 0 && y >= 0 && x < w && y < h)
-				pixels[y * w + x] = color;
-		}
-
 		// Nothing to upload: the pixels set are the texture's pixels at once.
 		public void Apply()
-		{
-		}
-
-		public void Apply(bool updateMipmaps)
 		{
 		}
 
@@ -143,27 +113,17 @@ namespace UnityEngine
 	{
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
 
 		private Sprite()
 		{
 		}
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			return Create(texture, rect, pivot, 100f);
-		}
-
-		// pivot is given 0 to 1 across the rect; the sprite's pivot is in pixels.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			return new Sprite
 			{
 				texture = texture,
-				rect = rect,
-				pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
-				pixelsPerUnit = pixelsPerUnit
+				rect = rect
 			};
 		}
 	}

@@ -23,13 +23,6 @@ namespace UnityEngine.Events
 				calls.Add(d);
 		}
 
-		internal void Remove(Delegate d)
-		{
-			int i = calls.LastIndexOf(d);
-			if (i >= 0)
-				calls.RemoveAt(i);
-		}
-
 		public void RemoveAllListeners()
 		{
 			calls.Clear();
@@ -59,11 +52,6 @@ namespace UnityEngine.Events
 			Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			Remove(call);
-		}
-
 		public void Invoke()
 		{
 			foreach (Delegate d in calls.ToArray())
@@ -73,16 +61,6 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEvent<T0> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0> call)
-		{
-			Add(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			Remove(call);
-		}
-
 		public void Invoke(T0 arg0)
 		{
 			foreach (Delegate d in calls.ToArray())
@@ -95,18 +73,13 @@ namespace UnityEngine
 {
 	public enum FontStyle
 	{
-		Normal,
-		Bold,
-		Italic,
-		BoldAndItalic
+		Normal
 	}
 
 	public struct UIVertex
 	{
 		public Vector3 position;
-		public Vector3 normal;
 		public Color32 color;
-		public Vector2 uv0;
 	}
 }
 
