@@ -12,10 +12,7 @@ static class Fresh
 {
 	public static MainContext Context()
 	{
-		foreach(string id in new[]{"14101", "14102", "14103", "14104", "14105", "14106", "14107", "13101", "13102", "13103", "15101", "15102", "15103", "16104", "test"})
-		{
-			GlobalProperty.CleanBindIdBuff(id);
-		}
+		Game.NoBuffs();
 		return Game.Context();
 	}
 

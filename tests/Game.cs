@@ -21,6 +21,17 @@ static class Game
 	}
 
 	/// <summary>
+	/// Drops the buffs of every id the game and the tests bind them to.
+	/// </summary>
+	public static void NoBuffs()
+	{
+		foreach(string id in new[]{"14101", "14102", "14103", "14104", "14105", "14106", "14107", "13101", "13102", "13103", "15101", "15102", "15103", "16104", "test", "a", "b"})
+		{
+			GlobalProperty.CleanBindIdBuff(id);
+		}
+	}
+
+	/// <summary>
 	/// The main context as MainContextRoot starts it: models, signals and commands, no views.
 	/// </summary>
 	public static MainContext Context()

@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using MainScene;
@@ -11,11 +9,6 @@ using Xunit;
 
 public class RulesTests
 {
-	static void NoBuffs()
-	{
-		((IDictionary)typeof(GlobalProperty).GetField("buffs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-	}
-
 	static void Queues()
 	{
 		Game.Scene(() => new GameObject("ExecuteQueues").AddComponent<ExecuteQueues>());
@@ -25,7 +18,7 @@ public class RulesTests
 	[Fact]
 	public void GlobalPropertyDefaultsByKind()
 	{
-		NoBuffs();
+		Game.NoBuffs();
 		foreach (string key in new[] { "17202", "17303", "17601" })
 		{
 			Assert.Equal(1, GlobalProperty.GetBuff(key));
@@ -38,7 +31,7 @@ public class RulesTests
 	[Fact]
 	public void GlobalPropertyCombinesAndCleans()
 	{
-		NoBuffs();
+		Game.NoBuffs();
 		GlobalProperty.UpdateBuff("a", "17202", 0.9);
 		GlobalProperty.UpdateBuff("b", "17202", 0.5);
 		GlobalProperty.UpdateBuff("a", "17201", 2);
@@ -54,7 +47,7 @@ public class RulesTests
 		GlobalProperty.CleanBindIdBuff("b");
 		Assert.Equal(0, GlobalProperty.GetBuff("17201"));
 		Assert.Equal(0.9, GlobalProperty.GetBuff("17202"));
-		NoBuffs();
+		Game.NoBuffs();
 	}
 
 	[Fact]
@@ -103,7 +96,7 @@ public class RulesTests
 	[Fact]
 	public void HeroLevelCosts()
 	{
-		NoBuffs();
+		Game.NoBuffs();
 		var hero = new HeroModel();
 		hero.UpCopper(hero.upmoney * 0.999);
 		hero.Uplevel();
@@ -140,13 +133,13 @@ public class RulesTests
 		hero.Uplevel(2);
 		Assert.Equal(8, hero.level);
 		Assert.Equal(0, hero.copper);
-		NoBuffs();
+		Game.NoBuffs();
 	}
 
 	[Fact]
 	public void MonsterCheckpointsAndBoss()
 	{
-		NoBuffs();
+		Game.NoBuffs();
 		var m = new MonsterModel();
 		m.SmallCheckpoint = 5;
 		Assert.Equal(1, m.SmallCheckpoint);
@@ -169,7 +162,7 @@ public class RulesTests
 			m.SmallCheckpoint = 0;
 		}
 		Assert.True(m.isBOSS);
-		NoBuffs();
+		Game.NoBuffs();
 
 		m = new MonsterModel();
 		for (int i = 0; i < 11 * 5000; i++)
@@ -182,7 +175,7 @@ public class RulesTests
 	[Fact]
 	public void MonsterBossFailureLoopsUntilChallenged()
 	{
-		NoBuffs();
+		Game.NoBuffs();
 		var m = new MonsterModel();
 		m.ChallengeBossFailure();
 		for (int i = 0; i < 25; i++)
@@ -205,7 +198,7 @@ public class RulesTests
 	[Fact]
 	public void PartnerLevelsWrapAndCost()
 	{
-		NoBuffs();
+		Game.NoBuffs();
 		var pm = new PartnersModel();
 		pm.Reset();
 		pm.Add("13101", 999, 999);
@@ -228,13 +221,13 @@ public class RulesTests
 		Assert.Equal(sum, three, 6);
 		Assert.Equal(4, q.level);
 		pm.Reset();
-		NoBuffs();
+		Game.NoBuffs();
 	}
 
 	[Fact]
 	public void PartnerDeathLastsTheReviveTime()
 	{
-		NoBuffs();
+		Game.NoBuffs();
 		var pm = new PartnersModel();
 		pm.Reset();
 		pm.Add("13101", 1, 1);
@@ -250,7 +243,7 @@ public class RulesTests
 		Thread.Sleep(20);
 		Assert.False(p.isDeath);
 		pm.Reset();
-		NoBuffs();
+		Game.NoBuffs();
 	}
 
 	[Fact]
@@ -263,7 +256,7 @@ public class RulesTests
 	[Fact]
 	public void SkillCooldownAndEffectTime()
 	{
-		NoBuffs();
+		Game.NoBuffs();
 		var sm = new HeroSkillStatusModel();
 		sm.UseSkill("14101");
 		DateTime used = sm.UseTime["14101"];
@@ -287,6 +280,6 @@ public class RulesTests
 		sm.Reset();
 		sm.UseSkill("14101");
 		Assert.Equal(60 + 22, (sm.LogTime["14101"] - sm.UseTime["14101"]).TotalSeconds);
-		NoBuffs();
+		Game.NoBuffs();
 	}
 }
