@@ -11,7 +11,7 @@ namespace MainScene
 			if(action == GameEvent.ATTACK_BOSS)
 			{
 				double damage = hero.damage * (1 + GlobalProperty.GetBuff("17201"));
-				Hit(Crit(damage, hero.critProbability, hero.critdamage));
+				Hit(Crit(damage, hero.critProbability + GlobalProperty.GetBuff("17203"), hero.critdamage));
 			}
 			else if(action == GameEvent.UP_HERO_LEVEL)
 			{

@@ -57,12 +57,17 @@ namespace MainScene
 		}
 
 		/// <summary>
-		/// Restarts the run: the hero keeps copper, ingots and quakes and gains quakebits.
+		/// Restarts the run: the hero keeps copper, ingots and quakes and gains quakebits; the
+		/// partners go with the buffs they bound.
 		/// </summary>
 		void Rebirth()
 		{
 			hero.ResetLevel(monster.BigCheckpoint);
 			monster.ResetLevel();
+			foreach(IPartners p in partners.GetPlayerPartnerList())
+			{
+				GlobalProperty.CleanBindIdBuff(p.id);
+			}
 			partners.Reset();
 			skills.Reset();
 			partnerSignal.Dispatch(GameEvent.PartnersEvent.Reset, string.Empty, 0);

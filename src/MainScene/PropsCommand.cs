@@ -26,7 +26,7 @@ namespace MainScene
 
 		public override void Execute()
 		{
-			if(!Price.ContainsKey(id) || !hero.BuyProps(Price[id]))
+			if(!Price.ContainsKey(id) || (id == "16103" && GhostHeroAttack.isRun) || !hero.BuyProps(Price[id]))
 			{
 				return;
 			}

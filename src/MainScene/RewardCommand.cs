@@ -12,7 +12,7 @@ namespace MainScene
 		{
 			if(action == GameEvent.REWARD_COPPERS)
 			{
-				hero.UpCopper(reward);
+				hero.UpCopper(reward * (1 + GlobalProperty.GetBuff("17706") / 100));
 			}
 		}
 	}
