@@ -50,6 +50,11 @@ public class MonsterMediator : Mediator {
         Heartbeat.AddLoop(100, Countdown);
 
         UpData();
+        // A player stored after a failed challenge gets the button back, as in play.
+        if (model.challengeBossFailure)
+        {
+            view.ShowChallengeBossBtn();
+        }
     }
 
 	public override void OnRemove ()

@@ -56,6 +56,9 @@ public class QuakInfo : MonoBehaviour {
                 Adic += sk.name.Replace("{n}", pv.ToString())+",";
             }
         }
+        if (Bdic.Length > 0) {
+            Bdic = Bdic.Substring(0, Bdic.Length -1);
+        }
         if (LanguageSwitching.language == LanguageSwitching.Language.en_us) {
             if (level - 1 >= qc.max_level) {
                 Bdic = "Max Level";
@@ -66,13 +69,11 @@ public class QuakInfo : MonoBehaviour {
                 Bdic = "已升到最大等级";
             }
         }
-        // Trailing comma is trimmed; when Adic is empty LevelDic keeps its previous text.
+        // Trailing comma is trimmed (the built list's, before the max-level text); when Adic is
+        // empty LevelDic keeps its previous text.
         if (Adic.Length > 0) {
             Adic = Adic.Substring(0, Adic.Length -1);
             self.LevelDic.text = Adic;
-        }
-        if (Bdic.Length > 0) {
-            Bdic = Bdic.Substring(0, Bdic.Length -1);
         }
         
         

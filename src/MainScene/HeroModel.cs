@@ -228,8 +228,8 @@ namespace MainScene
 		}
 
 		/// <summary>
-		/// Only partners already in openPartners are filed, as dead or alive. The sets are only
-		/// added to here, so an id can end up in both.
+		/// Only partners already in openPartners are filed, as dead or alive; filing an id in one
+		/// set takes it out of the other.
 		/// </summary>
 		public void FlashPartners(IPartners pr)
 		{
@@ -238,10 +238,12 @@ namespace MainScene
 				if(pr.isDeath)
 				{
 					deathPartners.Add(pr.id);
+					alivePartners.Remove(pr.id);
 				}
 				else
 				{
 					alivePartners.Add(pr.id);
+					deathPartners.Remove(pr.id);
 				}
 			}
 		}
