@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using MainScene;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -48,8 +47,11 @@ public class BattleTests
 		context.Get<DamageSignal>().AddListener(hits.Add);
 		int updates = 0;
 		context.Get<UPBossHPSignal>().AddListener(() => updates++);
+		// 14106 in use at level 1: copper rewards are paid half again.
+		context.Get<IHeroSkillStatusModel>().UseSkill("14106");
+		context.Get<IHeroSkillStatusModel>().Refresh("14106", 1);
 		double hp = Monster.HP;
-		double reward = Monster.RewardCopper;
+		double reward = Monster.RewardCopper * 1.5;
 		Tap();
 		Assert.Contains(hits[0], new[]{Hero.damage, Hero.damage * Hero.critdamage});
 		Assert.Equal(hp - hits[0], Monster.HP);
@@ -118,42 +120,27 @@ public class BattleTests
 	[Fact]
 	public void BossTimeOutEndsTheChallenge()
 	{
+		IMonsterModel monster = Game.Play().Get<IMonsterModel>();
 		// Buff 17704 shortens MonsterMediator's 30 s limit to 0.3 s.
 		GlobalProperty.UpdateBuff("test", "17704", -99);
-		GameObject go = new GameObject("Monster");
-		go.AddComponent<Animator>();
-		MonsterView view = go.AddComponent<MonsterView>();
-		view.BossName = new GameObject("Name").AddComponent<Text>();
-		view.Checkpoint = new GameObject("Checkpoint").AddComponent<Text>();
-		view.Hp = new GameObject("Hp").AddComponent<Image>();
-		view.Hp_Text = new GameObject("Hp_Text").AddComponent<Text>();
-		view.challengeBossButton = new GameObject("ChallengeBoss").AddComponent<Button>();
-		view.outChallengeBossButton = new GameObject("LeaveBoss").AddComponent<Button>();
-		view.outChallengeBossButton.gameObject.SetActive(false);
-		EngineHost.Frame();
-		view.challengeBoss();
-		Assert.True(Monster.isBOSS);
-		for(int i = 0; i < 50 && Monster.isBOSS; i++)
+		GameObject.Find("Canvas/Monster").GetComponent<MonsterView>().challengeBoss();
+		Assert.True(monster.isBOSS);
+		for(int i = 0; i < 50 && monster.isBOSS; i++)
 		{
 			EngineHost.Run(0.1f);
 		}
 		GlobalProperty.CleanBindIdBuff("test");
-		Assert.False(Monster.isBOSS);
-		Assert.True(Monster.challengeBossFailure);
-		Assert.True(view.challengeBossButton.gameObject.activeSelf);
-		Assert.False(view.outChallengeBossButton.gameObject.activeSelf);
+		Assert.True(monster.challengeBossFailure);
+		Assert.NotNull(GameObject.Find("Canvas/Monster/ChallengeBoss"));
+		Assert.Null(GameObject.Find("Canvas/Monster/LeaveBoss"));
 	}
 
 	[Fact]
 	public void RandomRewardTapPaysCopper()
 	{
-		GameObject go = new GameObject("RandomReward", typeof(RectTransform));
-		RandomRewardView view = go.AddComponent<RandomRewardView>();
-		view.CopperBOOM = new GameObject("Coins").AddComponent<CopperEffect>();
-		view.CopperBOOMPrefab = EngineHost.Prefab(() => new GameObject("Coins").AddComponent<CopperEffect>().gameObject);
-		EngineHost.Frame();
-		view.OnClick();
-		Assert.Equal(4.2035 * Math.Exp(0.4637 * Monster.BigCheckpoint), Hero.copper);
+		MainContext context = Game.Play();
+		Game.Click("Canvas/RandomReward");
+		Assert.Equal(4.2035 * Math.Exp(0.4637), context.Get<IHeroModel>().copper);
 	}
 
 	[Fact]

@@ -326,17 +326,36 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void WorldDirectionsTurnForwardOntoTheirNames()
+	public void LoadingSceneJumpsToTheMainSceneOnceTexturesAreCached()
 	{
-		Vector3 Forward(Quaternion q)
+		Game.Play();
+		Assert.True(ReadCacheTexture2D.Loadingend);
+		Assert.Null(GameObject.Find("Start"));
+		Assert.NotNull(GameObject.Find("Canvas/Monster"));
+	}
+
+	[Fact]
+	public void InfoBarShowsTheChosenFigure()
+	{
+		MainContext context = Game.Play();
+		IHeroModel hero = context.Get<IHeroModel>();
+		context.Get<RewardSignal>().Dispatch(GameEvent.REWARD_COPPERS, 5);
+		hero.AddIngot(7);
+		context.Get<IPartnersModel>().Add("13101", 1, 1);
+		double partner = context.Get<IPartnersModel>().GetPlayerPartner("13101").damage;
+		var shown = new Dictionary<string, string[]>
 		{
-			Quaternion r = q * new Quaternion(0, 0, 1, 0) * Quaternion.Inverse(q);
-			return new Vector3(r.x, r.y, r.z);
+			{ "HeroDPS", new[] { "英雄伤害: " + Math.Floor(hero.damage), "5" } },
+			{ "SumPDPS", new[] { "伙伴伤害: " + Math.Ceiling(partner), "5" } },
+			{ "QuakeBuff", new[] { "+0%", "" + hero.quakebit } },
+			{ "Props", new[] { "", "7" } },
+		};
+		foreach (var mode in shown)
+		{
+			Game.Click("Canvas/Info/" + mode.Key);
+			EngineHost.Run(0.55f);
+			Assert.Equal(mode.Value, new[] { Game.Text("Canvas/Info/Left"), Game.Text("Canvas/Info/Right") });
 		}
-		Near(Vector3.up, Forward(WorldDirection.up));
-		Near(-Vector3.up, Forward(WorldDirection.down));
-		Near(-Vector3.right, Forward(WorldDirection.left));
-		Near(Vector3.right, Forward(WorldDirection.right));
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System;
 using MainScene;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The game keeps much static state: the tests run one at a time, each from a known state.
@@ -40,5 +41,31 @@ static class Game
 		var context = new MainContext();
 		context.Start();
 		return context;
+	}
+
+	/// <summary>
+	/// The game as the example host starts it: the loading scene, its Start button, then the main
+	/// scene with its views registered. Returns the main scene's context.
+	/// </summary>
+	public static MainContext Play()
+	{
+		NoBuffs();
+		Scenes.Register();
+		EngineHost.LoadScene("Loading");
+		EngineHost.Frame();
+		Click("Start");
+		EngineHost.Frame();
+		EngineHost.Frame();
+		return (MainContext)strange.extensions.context.impl.Context.Current;
+	}
+
+	public static void Click(string path)
+	{
+		Assert.True(EngineHost.Click(GameObject.Find(path).GetComponent<Button>()), path);
+	}
+
+	public static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<Text>().text;
 	}
 }

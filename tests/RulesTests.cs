@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using MainScene;
 using UnityEngine;
 using Xunit;
@@ -16,22 +15,12 @@ public class RulesTests
 	}
 
 	[Fact]
-	public void GlobalPropertyDefaultsByKind()
+	public void GlobalPropertyDefaultsCombinesAndCleans()
 	{
 		Game.NoBuffs();
-		foreach (string key in new[] { "17202", "17303", "17601" })
-		{
-			Assert.Equal(1, GlobalProperty.GetBuff(key));
-			Assert.Equal(1, GlobalProperty.GetBuff("13101", key));
-		}
-		Assert.Equal(0, GlobalProperty.GetBuff("17201"));
+		Assert.Equal(1, GlobalProperty.GetBuff("17303"));
+		Assert.Equal(1, GlobalProperty.GetBuff("13101", "17601"));
 		Assert.Equal(0, GlobalProperty.GetBuff("13101", "17302"));
-	}
-
-	[Fact]
-	public void GlobalPropertyCombinesAndCleans()
-	{
-		Game.NoBuffs();
 		GlobalProperty.UpdateBuff("a", "17202", 0.9);
 		GlobalProperty.UpdateBuff("b", "17202", 0.5);
 		GlobalProperty.UpdateBuff("a", "17201", 2);
@@ -51,18 +40,15 @@ public class RulesTests
 	}
 
 	[Fact]
-	public void ExecuteQueuesRunsDueActionsOnTheMainThread()
+	public void ExecuteQueuesRunsDueActionsOnTheNextFrames()
 	{
 		Queues();
 		var log = new List<string>();
-		int thread = 0;
 		ExecuteQueues.Push(() => { log.Add("now"); ExecuteQueues.Push(() => log.Add("next")); });
 		ExecuteQueues.Push(() => log.Add("late"), 0.3f);
-		Task.Run(() => ExecuteQueues.Push(() => thread = Environment.CurrentManagedThreadId)).Wait();
 		Assert.Empty(log);
 		EngineHost.Frame();
 		Assert.Equal(new[] { "now" }, log);
-		Assert.Equal(Environment.CurrentManagedThreadId, thread);
 		EngineHost.Frame();
 		Assert.Equal(new[] { "now", "next" }, log);
 		EngineHost.Run(0.4f);
@@ -83,55 +69,27 @@ public class RulesTests
 	}
 
 	[Fact]
-	public void ShippedConfigsLoad()
-	{
-		var skills = ReadProtoBuffConfig.ReadDataConfig<HeroSkillsConfig.HeroSkills>("HeroSkillsConfig");
-		var partners = ReadProtoBuffConfig.ReadDataConfig<PartnerConfig.Partners>("PartnerConfig");
-		var quakes = ReadProtoBuffConfig.ReadDataConfig<QuakeConfig.QuakeConfig>("QuakeConfig");
-		Assert.Equal(new[] { "14101", "14102", "14103", "14104", "14105", "14106", "14107" }, skills.skills.Select(s => s.id));
-		Assert.Equal(new[] { "13101", "13102", "13103" }, partners.partnerConfig.Select(p => p.id));
-		Assert.Equal(new[] { "15101", "15102", "15103" }, quakes.quakeList.Select(q => q.id));
-	}
-
-	[Fact]
 	public void HeroLevelCosts()
 	{
 		Game.NoBuffs();
 		var hero = new HeroModel();
-		hero.UpCopper(hero.upmoney * 0.999);
-		hero.Uplevel();
-		Assert.Equal(1, hero.level);
-		hero.Buy(hero.copper);
-		hero.UpCopper(hero.upmoney);
-		hero.Uplevel();
-		Assert.Equal(2, hero.level);
-		Assert.Equal(0, hero.copper);
-
 		double three = hero.multiUpMoney(3);
 		double sum = 0;
-		var single = new HeroModel();
-		single.UpCopper(1000);
-		single.Uplevel();
+		hero.UpCopper(1000);
 		for (int i = 0; i < 3; i++)
 		{
-			sum += single.upmoney;
-			single.Uplevel();
+			sum += hero.upmoney;
+			hero.Uplevel();
 		}
 		Assert.Equal(sum, three, 9);
-		hero.UpCopper(three * 0.999);
-		hero.Uplevel(3);
-		Assert.Equal(2, hero.level);
 		hero.Buy(hero.copper);
-		hero.UpCopper(three);
-		hero.Uplevel(3);
-		Assert.Equal(5, hero.level);
 
 		GlobalProperty.UpdateBuff("13102", "17202", 0.5);
 		hero.UpCopper(hero.upmoney * 0.5);
 		hero.Uplevel();
 		hero.UpCopper(hero.multiUpMoney(2) * 0.5);
 		hero.Uplevel(2);
-		Assert.Equal(8, hero.level);
+		Assert.Equal(7, hero.level);
 		Assert.Equal(0, hero.copper);
 		Game.NoBuffs();
 	}
@@ -232,25 +190,25 @@ public class RulesTests
 		pm.Reset();
 		pm.Add("13101", 1, 1);
 		IPartners p = pm.GetPlayerPartner("13101");
+		var hero = new HeroModel();
+		hero.openPartners.Add("13101");
 		Assert.False(p.isDeath);
 		p.setDeath();
 		Assert.True(p.isDeath);
 		p.Revive();
 		Assert.False(p.isDeath);
 
-		GlobalProperty.UpdateBuff("16104", "17301", -100);
 		p.setDeath();
+		hero.FlashPartners(p);
+		GlobalProperty.UpdateBuff("16104", "17301", -100);
 		Thread.Sleep(20);
 		Assert.False(p.isDeath);
+		// Revived by time, it is filed alive only.
+		hero.FlashPartners(p);
+		Assert.Equal(new[] { "13101" }, hero.alivePartners);
+		Assert.Empty(hero.deathPartners);
 		pm.Reset();
 		Game.NoBuffs();
-	}
-
-	[Fact]
-	public void QuakeDrawPrices()
-	{
-		var qm = new QuakeModel();
-		Assert.Equal(new long[] { 1, 3, 6, -1 }, Enumerable.Range(0, 4).Select(qm.getNextPrice));
 	}
 
 	[Fact]

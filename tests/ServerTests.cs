@@ -8,6 +8,7 @@ using System.Threading;
 using MainScene;
 using Newtonsoft.Json;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ServerTests : IDisposable
@@ -46,22 +47,16 @@ public class ServerTests : IDisposable
 	}
 
 	/// <summary>
-	/// Launches the game as the player, with the name popup SetUserName.Show() opens in the scene.
+	/// Launches the game as the player, as the example host does.
 	/// </summary>
 	void Start(string player)
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port + "/");
 		Environment.SetEnvironmentVariable("GAME_PLAYER", player);
-		ServerIO.mytop = -1;
-		ServerIO.TopList = new List<ServerIO.TopRow>();
 		StartCommand.UserName = "unset";
 		StartCommand.OfflineReward = 0;
-		context = Fresh.Context();
-		GameObject popup = new GameObject("SetUserName", typeof(RectTransform));
-		askName = popup.AddComponent<WindowManager>();
-		askName.isShow = false;
-		popup.AddComponent<SetUserName>();
-		context.Get<StartSignal>().Dispatch();
+		context = Game.Play();
+		askName = GameObject.Find("Canvas/SetUserName").GetComponent<WindowManager>();
 	}
 
 	public void Dispose()
@@ -84,7 +79,7 @@ public class ServerTests : IDisposable
 				deathPartners = new HashSet<string>(), quakes = new HashSet<string>(),
 				quakeLevel = new Dictionary<string, int>(), skillLevel = new Dictionary<string, int>{{"14101", 2}}},
 			skills = new ServerHeroSkillStatusModel{UseTime = new Dictionary<string, DateTime>{{"14101", used}}},
-			monster = new ServerMonsterModel{BigCheckpoint = 12, SmallCheckpoint = 4, HP = 99, id = 12103},
+			monster = new ServerMonsterModel{BigCheckpoint = 12, SmallCheckpoint = 4, HP = 99, id = 12103, challengeBossFailure = true},
 			partners = new[]{new ServerPartnersModel{id = "13101", level = 15, resetlevel = 15}},
 			props = new ServerPropsMode{logEndTime = {{"16104", protect}}}
 		});
@@ -105,10 +100,15 @@ public class ServerTests : IDisposable
 		Assert.Equal(protect, context.Get<IPropsMode>().logEndTime["16104"]);
 		Assert.Equal(-100, GlobalProperty.GetBuff("17302"));
 		Assert.False(askName.isShow);
+		// The boss challenge had failed: its button is back, and brings the boss.
+		EngineHost.Frame();
+		Game.Click("Canvas/Monster/ChallengeBoss");
+		Assert.True(monster.isBOSS);
+		Assert.NotNull(GameObject.Find("Canvas/Monster/LeaveBoss"));
 	}
 
 	[Fact]
-	public void LeaderboardIsTheFirstTenByScoreWithThePlayersRank()
+	public void LeaderboardShowsTheFirstTenByScoreAndThePlayersRank()
 	{
 		List<object> players = new List<object>();
 		for(int i = 0; i < 12; i++)
@@ -118,22 +118,28 @@ public class ServerTests : IDisposable
 		}
 		Save(players.ToArray());
 		Start("p10");
-		Assert.Equal(Enumerable.Range(0, 10).Select(k => 110L - 10 * k), ServerIO.TopList.Select(r => r.L));
-		Assert.All(ServerIO.TopList, r => Assert.Equal("S" + r.L, r.R));
-		Assert.Equal(11, ServerIO.mytop);
+		Game.Click("Canvas/Tabs/Top");
+		var rows = GameObject.Find("Canvas/Top/Rows").transform.Cast<Transform>()
+			.Select(r => string.Join(" ", r.GetComponentsInChildren<Text>().Select(t => t.text)));
+		Assert.Equal(Enumerable.Range(0, 10).Select(k => (k + 1) + " S" + (110 - 10 * k) + " " + (110 - 10 * k)), rows);
+		Assert.Equal("11", Game.Text("Canvas/Top/MyTop"));
 	}
 
 	[Fact]
-	public void PlayerMissingFromTheFileStartsFreshUnrankedAndIsAskedForAName()
+	public void PlayerMissingFromTheFileStartsFreshUnrankedAndNamesThemselves()
 	{
 		Save(new{id = "ann", name = "Ann", score = 10});
 		Start("bob");
 		Assert.Equal(1, context.Get<IHeroModel>().level);
 		Assert.Equal(0, context.Get<IHeroModel>().copper);
 		Assert.Equal(1, context.Get<IMonsterModel>().BigCheckpoint);
-		Assert.Null(StartCommand.UserName);
-		Assert.Equal(0, ServerIO.mytop);
-		Assert.Equal("Ann", Assert.Single(ServerIO.TopList).R);
+		Game.Click("Canvas/Top/Refresh");
+		Assert.Equal("未入榜", Game.Text("Canvas/Top/MyTop"));
+		Assert.Equal("Ann", Game.Text("Canvas/Top/Rows/Row/Name"));
 		Assert.True(askName.isShow);
+		EngineHost.SetText(GameObject.Find("Canvas/SetUserName/Input").GetComponent<InputField>(), "Bob");
+		Game.Click("Canvas/SetUserName/OK");
+		EngineHost.Frame();
+		Assert.Equal("Bob", Game.Text("Canvas/Hero/List/Upgrade/Name"));
 	}
 }

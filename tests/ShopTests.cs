@@ -60,40 +60,33 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void SkillBuyAndUplevelSpendTheirPricesThenRefresh()
-	{
-		List<double> price = Skills.getSkillConfig("14101").price;
-		Fresh.Copper(context, price[0] + price[1]);
-		List<string> refreshed = new List<string>();
-		context.Get<HeroSkillSignal>().AddListener((e, id) => { if(e == Skill.Refresh) refreshed.Add(id); });
-		Send(Skill.Buy, "14101");
-		Send(Skill.Uplevel, "14101");
-		Assert.Equal(2, Hero.skillLevel["14101"]);
-		Assert.Equal(0, Hero.copper);
-		Assert.Equal(new[]{"14101", "14101"}, refreshed);
-	}
-
-	[Fact]
-	public void UsedSkillRaisesTapDamageAndCoolsDown()
+	public void BoughtAndUsedSkillRaisesTapDamageAndCoolsDown()
 	{
 		HeroSkillsConfig.Skill cfg = Skills.getSkillConfig("14101");
 		Fresh.Copper(context, cfg.price[0] + cfg.price[1] + cfg.price[2]);
+		List<string> refreshed = new List<string>();
+		context.Get<HeroSkillSignal>().AddListener((e, id) => { if(e == Skill.Refresh) refreshed.Add(id); });
 		Send(Skill.Buy, "14101");
 		Send(Skill.Uplevel, "14101");
 		Send(Skill.Uplevel, "14101");
-		List<string> refreshed = new List<string>();
-		context.Get<HeroSkillSignal>().AddListener((e, id) => { if(e == Skill.Refresh) refreshed.Add(id); });
+		Assert.Equal(0, Hero.copper);
 		Send(Skill.Use, "14101");
 		Send(Skill.Use, "14101");
-		Assert.Equal(new[]{"14101"}, refreshed);
+		Assert.Equal(Enumerable.Repeat("14101", 4), refreshed);
 		Assert.Equal(TimeSpan.FromSeconds(cfg.cd + cfg.time), Skills.LogTime["14101"] - Skills.UseTime["14101"]);
 		Assert.False(Skills.SkillReady("14101"));
-		// As HeroSkillView does each fixed step.
+		// As HeroSkillView does each fixed step; 14103 in use at level 4 adds 25 to the 2 % crit chance.
 		Skills.Refresh("14101", Hero.skillLevel["14101"]);
+		Skills.UseSkill("14103");
+		Skills.Refresh("14103", 4);
 		List<double> hits = Hits();
-		context.Get<HeroActionSignal>().Dispatch(GameEvent.ATTACK_BOSS, 0);
+		for(int i = 0; i < 120; i++)
+		{
+			context.Get<HeroActionSignal>().Dispatch(GameEvent.ATTACK_BOSS, 0);
+		}
 		double damage = Hero.damage * (1 + Skills.getValue("14101", 3));
-		Assert.Contains(hits[0], new[]{damage, damage * Hero.critdamage});
+		Assert.All(hits, h => Assert.Contains(h, new[]{damage, damage * Hero.critdamage}));
+		Assert.InRange(hits.Count(h => h > damage), 13, 120);
 	}
 
 	[Fact]
@@ -113,6 +106,7 @@ public class ShopTests
 		Fresh.Copper(context, 100);
 		Send(Skill.Buy, "14101");
 		Send(Partner.Buy, "13101");
+		Partners.SyncServerData(new ServerPartnersModel{id = "13103", level = 1000, resetlevel = 1000});
 		context.Get<IMonsterModel>().SyncServerData(new ServerMonsterModel{BigCheckpoint = 30, SmallCheckpoint = 3, HP = 1});
 		double copper = Hero.copper;
 		List<Partner> partnerEvents = new List<Partner>();
@@ -126,6 +120,8 @@ public class ShopTests
 		Assert.Empty(Hero.skillLevel);
 		Assert.Empty(Hero.openPartners);
 		Assert.Empty(Partners.GetPlayerPartnerList());
+		Assert.Equal(1, GlobalProperty.GetBuff("17202"));
+		Assert.Equal(1, GlobalProperty.GetBuff("17601"));
 		Assert.Empty(Skills.LogTime);
 		Assert.Equal(1, context.Get<IMonsterModel>().BigCheckpoint);
 		Assert.Equal(0, context.Get<IMonsterModel>().SmallCheckpoint);
@@ -226,6 +222,9 @@ public class ShopTests
 		Buy("16103");
 		Assert.Equal(0, Hero.ingot);
 		Assert.True(GhostHeroAttack.isRun);
+		Hero.AddIngot(PropsCommand.Price["16103"]);
+		Buy("16103");
+		Assert.Equal(PropsCommand.Price["16103"], Hero.ingot);
 		EngineHost.Run(0.5f);
 		Assert.NotEmpty(hits);
 		Assert.False(GhostHeroAttack.isRun);
