@@ -152,14 +152,23 @@ public class ShopTests
 		Assert.Equal(Enumerable.Repeat("13101", 4), refreshed);
 	}
 
-	[Fact]
-	public void ReviveTakesTheShownIngots()
+	/// <summary>
+	/// 13101 recruited, then dead and filed so.
+	/// </summary>
+	IPartners DeadPartner()
 	{
 		Fresh.Copper(context, Partners.GetPartnerConfigById("13101").startPrice);
 		Send(Partner.Buy, "13101");
 		IPartners p = Partners.GetPlayerPartner("13101");
 		p.setDeath();
 		Hero.FlashPartners(p);
+		return p;
+	}
+
+	[Fact]
+	public void ReviveTakesTheShownIngots()
+	{
+		IPartners p = DeadPartner();
 		Hero.AddIngot((long)p.RevivePrice());
 		Send(Partner.Revival, "13101");
 		Assert.False(p.isDeath);
@@ -269,11 +278,7 @@ public class ShopTests
 	[Fact]
 	public void TooFewIngotsBuyNothing()
 	{
-		Fresh.Copper(context, Partners.GetPartnerConfigById("13101").startPrice);
-		Send(Partner.Buy, "13101");
-		IPartners p = Partners.GetPlayerPartner("13101");
-		p.setDeath();
-		Hero.FlashPartners(p);
+		IPartners p = DeadPartner();
 		Hero.AddIngot((long)p.RevivePrice() - 1);
 		Send(Partner.Revival, "13101");
 		foreach(string item in PropsCommand.Price.Keys)

@@ -38,7 +38,7 @@ namespace MainScene
 				if(hero.BuyProps(price))
 				{
 					partner.Revive();
-					hero.deathPartners.Remove(id);
+					hero.FlashPartners(partner);
 				}
 				break;
 			case GameEvent.PartnersEvent.Attack:
@@ -49,7 +49,7 @@ namespace MainScene
 				if(UnityEngine.Random.Range(0f, 100f) < cfg.deathChance * (1 + GlobalProperty.GetBuff("17302") / 100))
 				{
 					partner.setDeath();
-					hero.alivePartners.Remove(id);
+					hero.FlashPartners(partner);
 				}
 				break;
 			default:
