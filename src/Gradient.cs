@@ -38,7 +38,7 @@ public class Gradient : BaseVertexEffect
                 }
             }
 
-            // When all vertices share one y this is zero and the Lerp factor becomes NaN.
+            // When all vertices share one y this is zero, and every vertex takes bottomColor.
             float uiElementHeight = topY - bottomY;
 
             for (int i = 0; i < count; i++)
@@ -47,7 +47,7 @@ public class Gradient : BaseVertexEffect
 
                 // Example: bottomY 0, topY 100, a vertex at y 25 gets 25% of the way from
                 // bottomColor to topColor.
-                uiVertex.color = Color32.Lerp(bottomColor, topColor, (uiVertex.position.y-bottomY) / uiElementHeight); ;//用当前单个值渲染颜色
+                uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex.position.y-bottomY) / uiElementHeight : 0); ;//用当前单个值渲染颜色
 
                     vertexList[i] = uiVertex;//新处理上颜色后的数组
 

@@ -136,10 +136,14 @@ public class HeroSkillView : View
 		if(ui_list.ContainsKey(id))
 		{
 			ui_list[id].SetSkillID(id, skill_level,hero,skill_mode);
-			// Button info and the stored level change only for learned skills (level above 0).
+			// Button info and the stored level change only for learned skills (level above 0);
+			// a skill beyond the number of buttons has no button to update.
 			if(skill_level>0)
 				{
-				skill_button[id].UpdateSkillInfo(skill_mode,id);
+				if(skill_button.ContainsKey(id))
+				{
+					skill_button[id].UpdateSkillInfo(skill_mode,id);
+				}
 				skill_level_dic[id] = skill_level;
 			}
 		}
@@ -165,7 +169,7 @@ public class HeroSkillView : View
 		}
 		foreach(string id in list)
 		{
-			if(ui_list.ContainsKey(id))
+			if(skill_button.ContainsKey(id))
 			{
 				skill_button[id].UpdateSkillInfo(null,null);
 			}
@@ -188,5 +192,17 @@ public class HeroSkillView : View
 		ck += huis.UpHeroCopper;
 		suir.ResetDef();
 		return huis;
+	}
+
+	/// <summary>
+	/// The panels go with the view, so they leave the static copper broadcast here.
+	/// </summary>
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		foreach(HeroSkillUI ui in ui_list.Values)
+		{
+			ck -= ui.UpHeroCopper;
+		}
 	}
 }

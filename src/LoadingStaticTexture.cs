@@ -26,7 +26,7 @@ public class LoadingStaticTexture : MonoBehaviour
     {
         if (gameObject.GetComponent<SpriteRenderer>() != null)
         {
-            Destroy(gameObject.GetComponent<SpriteRenderer>());
+            DestroyImmediate(gameObject.GetComponent<SpriteRenderer>());
         }
 
         show = gameObject.AddComponent<SpriteRenderer>();

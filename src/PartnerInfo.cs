@@ -40,8 +40,8 @@ public class PartnerInfo : MonoBehaviour {
 		Texture2D texture = null;
 		ReadCacheTexture2D.GetTexture2D("icon_"+pc.id+".png" , out texture);
 		if (pr == null) {
-			// The texture is not null-checked here, so the partner's icon must be in the cache.
-			Sprite temp = Sprite.Create(TexColored.Texture2DToGray(texture),new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f),100);
+			// A partner with no cached icon shows none.
+			Sprite temp = texture == null ? null : Sprite.Create(TexColored.Texture2DToGray(texture),new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f),100);
 			self.Icon.sprite = temp;
 			if(pc.startDPS > 1000000) {
 				self.Dps.text = pc.startDPS.ToString("#.##e+0");
@@ -50,8 +50,9 @@ public class PartnerInfo : MonoBehaviour {
 			}
 			
 			self.Level.text = "Lv 1";
+			self.ResetLevel.text = string.Empty;
 		} else {
-			Sprite temp = Sprite.Create(texture,new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f),100);
+			Sprite temp = texture == null ? null : Sprite.Create(texture,new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f),100);
 			self.Icon.sprite = temp;
 			self.Level.text = "Lv " + pr.level.ToString();
             // The rebirth count is resetlevel / 1000 with integer division. For example, 2500

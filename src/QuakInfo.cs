@@ -26,14 +26,14 @@ public class QuakInfo : MonoBehaviour {
         Texture2D tex = null;
         ReadCacheTexture2D.GetTexture2D("icon_" + qc.id + ".png", out tex);
         Sprite spr;
-        // Level 0 means not owned: the icon is greyed and shown as Lv 1. Unlike Init in PropsUI,
-        // tex is used without a null check here.
+        // Level 0 means not owned: the icon is greyed and shown as Lv 1. An ability with no cached
+        // icon shows none.
         if (level == 0) {
-            spr = Sprite.Create(TexColored.Texture2DToGray(tex), new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
+            spr = tex == null ? null : Sprite.Create(TexColored.Texture2DToGray(tex), new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
             self.Icon.sprite = spr;
             self.Level.text = "Lv 1";
         } else {
-            spr = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
+            spr = tex == null ? null : Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
             self.Icon.sprite = spr;
             self.Level.text = "Lv " + level.ToString();
         }

@@ -36,9 +36,13 @@ public class ReadZipDate : MonoBehaviour
                 }
 
                 ZipEntry theEntry;
-                // Reading stops at the first entry that is not a file, such as a directory.
-                while ((theEntry = s.GetNextEntry()) != null && theEntry.IsFile)
+                // Entries that are not files, such as directories, are skipped.
+                while ((theEntry = s.GetNextEntry()) != null)
                 {
+                    if (!theEntry.IsFile)
+                    {
+                        continue;
+                    }
                     // Empty, unknown-size or oversized entries also end the whole read, not just
                     // skip that entry.
                     if (theEntry.CompressedSize == 0 || theEntry.Size < 0 || theEntry.Size > int.MaxValue)
@@ -51,17 +55,17 @@ public class ReadZipDate : MonoBehaviour
                     try
                     {
                         byte[] bufferArray = new byte[theEntry.Size];
-                        // A single Read call fills the buffer here; its return count is not
-                        // checked.
-                        s.Read(bufferArray, 0, (int)theEntry.Size);
+                        // Reads until the buffer is full, as one Read may return fewer bytes.
+                        s.ReadExactly(bufferArray, 0, (int)theEntry.Size);
                         uzd.date= bufferArray;
                     }
                     catch(System.Exception ex)
                     {
                         Debug.Log(ex);
                         Debug.Log(theEntry.Size);
+                        // An entry that could not be read is skipped.
+                        continue;
                     }                       
-                    // If reading threw, the entry is still yielded with null data.
                     yield return uzd;
                 }
                 s.Close();
@@ -83,8 +87,12 @@ public class ReadZipDate : MonoBehaviour
             }
 
             ZipEntry theEntry;
-            while ((theEntry = s.GetNextEntry()) != null && theEntry.IsFile)
+            while ((theEntry = s.GetNextEntry()) != null)
             {
+                if (!theEntry.IsFile)
+                {
+                    continue;
+                }
                 if (theEntry.CompressedSize == 0 || theEntry.Size < 0 || theEntry.Size > int.MaxValue)
                 {
                     break;
@@ -95,13 +103,14 @@ public class ReadZipDate : MonoBehaviour
                 try
                 {
                     byte[] bufferArray = new byte[theEntry.Size];
-                    s.Read(bufferArray, 0, (int)theEntry.Size);
+                    s.ReadExactly(bufferArray, 0, (int)theEntry.Size);
                     uzd.date = bufferArray;
                 }
                 catch (System.Exception ex)
                 {
                     Debug.Log(ex);
                     Debug.Log(theEntry.Size);
+                    continue;
                 }
                 yield return uzd;
             }

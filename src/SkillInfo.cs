@@ -21,11 +21,11 @@ public class SkillInfo : MonoBehaviour {
         ReadCacheTexture2D.GetTexture2D("icon_" + sk.id + ".png", out tex);
         Sprite spr;
         if (level == 0) {
-            spr = Sprite.Create(TexColored.Texture2DToGray(tex), new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
+            spr = tex == null ? null : Sprite.Create(TexColored.Texture2DToGray(tex), new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
             self.Icon.sprite = spr;
             self.Level.text = "Lv 1";
         } else {
-            spr = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
+            spr = tex == null ? null : Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
             self.Icon.sprite = spr;
             self.Level.text = "Lv " + level.ToString();
         }

@@ -35,7 +35,7 @@ public class SpriteAnimator : MonoBehaviour
     {
         if (gameObject.GetComponent<SpriteRenderer>() != null)
         {
-            Destroy(gameObject.GetComponent<SpriteRenderer>());
+            DestroyImmediate(gameObject.GetComponent<SpriteRenderer>());
         }
 
         show = gameObject.AddComponent<SpriteRenderer>();

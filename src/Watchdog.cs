@@ -35,8 +35,9 @@ public class Watchdog
 			if(feed){
 				feed = false;
 			}else{
-				if(fx != null) {
-					fx();
+				Action f = fx;
+				if(f != null) {
+					f();
 				}
 				Stop();
 			}

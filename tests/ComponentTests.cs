@@ -119,14 +119,15 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void ReadZipDateReadsEntriesUntilADirectory()
+	public void ReadZipDateReadsEveryFileAndSkipsDirectories()
 	{
 		byte[] big = Enumerable.Range(0, 100000).Select(i => (byte)(i * 7 % 251)).ToArray();
 		byte[] zip = Zip(("a.png", new byte[] { 1, 2, 3 }), ("sub/b.bin", big), ("d/", new byte[0]), ("c.txt", new byte[] { 4 }));
 		var entries = ReadZipDate.GetUnZipDate(zip).ToList();
-		Assert.Equal(new[] { "a.png", "b.bin" }, entries.Select(e => e.name));
+		Assert.Equal(new[] { "a.png", "b.bin", "c.txt" }, entries.Select(e => e.name));
 		Assert.Equal(new byte[] { 1, 2, 3 }, entries[0].date);
 		Assert.Equal(big, entries[1].date);
+		Assert.Equal(new byte[] { 4 }, entries[2].date);
 	}
 
 	[Fact]
@@ -197,6 +198,11 @@ public class ComponentTests
 		Near(new Vector3(0, -1000, 0), a.GetComponent<RectTransform>().anchoredPosition3D);
 		d.SwitchToShow();
 		Assert.True(c.isShow);
+		Assert.True(b.isShow);
+		// A destroyed window no longer listens: showing A leaves the gone B as it was.
+		UnityEngine.Object.Destroy(b.gameObject);
+		EngineHost.Frame();
+		a.SwitchToShow();
 		Assert.True(b.isShow);
 	}
 
@@ -332,6 +338,16 @@ public class ComponentTests
 		Assert.True(ReadCacheTexture2D.Loadingend);
 		Assert.Null(GameObject.Find("Start"));
 		Assert.NotNull(GameObject.Find("Canvas/Monster"));
+		// With AutoJump the loading scene goes on by itself a second after the cache is ready.
+		Game.Scene(() =>
+		{
+			MainSceneInit init = new GameObject("Loading").AddComponent<MainSceneInit>();
+			init.MainScene = "MainScene";
+			init.AutoJump = true;
+		});
+		Assert.Null(GameObject.Find("Canvas/Monster"));
+		EngineHost.Run(1.3f);
+		Assert.NotNull(GameObject.Find("Canvas/Monster"));
 	}
 
 	[Fact]
@@ -374,6 +390,7 @@ public class ComponentTests
 			skill = Ui("Skill", null, 0, 0).AddComponent<LoadingUITexture>();
 			skill.ShowTexture = "icon_14101";
 			back = new GameObject("Background").AddComponent<LoadingStaticTexture>();
+			back.gameObject.AddComponent<SpriteRenderer>();
 			back.TexturePackage = "Background";
 			back.ShowTexture = "3";
 		});
@@ -405,6 +422,7 @@ public class ComponentTests
 			new GameObject("Loading").AddComponent<ReadCacheTexture2D>();
 			var go = new GameObject("Hero");
 			go.AddComponent<Animator>();
+			go.AddComponent<SpriteRenderer>();
 			hero = go.AddComponent<SpriteAnimator>();
 			hero.Name = "Hero";
 			hero.Groups = new[] { "hero", "ghost" };
@@ -427,5 +445,100 @@ public class ComponentTests
 		ReadCacheTexture2D.GetTexture2D("ghost_anim", out strip);
 		Assert.Same(strip, hero.GetComponent<SpriteRenderer>().sprite.texture);
 		Assert.Equal(64, hero.GetComponent<SpriteRenderer>().sprite.rect.x);
+	}
+
+	[Fact]
+	public void SkillPanelTakesSkillsWithoutButtonsAndGoesWithItsScene()
+	{
+		Game.Play();
+		EngineHost.Run(0.3f);
+		Button old = GameObject.Find("Canvas/Hero/List/Skill(Clone)/Buy").GetComponent<Button>();
+		Assert.False(old.interactable);
+		// Five quick-use buttons for the seven skills: 14106 and 14107 have none.
+		MainContext context = Game.Play(() =>
+		{
+			foreach (Transform b in GameObject.Find("Canvas/SkillBar").transform.Cast<Transform>().Skip(5).ToList())
+			{
+				UnityEngine.Object.DestroyImmediate(b.gameObject);
+			}
+		});
+		IHeroModel hero = context.Get<IHeroModel>();
+		Fresh.Copper(context, hero.multiUpMoney(34) + 10100);
+		context.Get<HeroActionSignal>().Dispatch(GameEvent.UP_HERO_LEVEL, 34);
+		context.Get<HeroSkillSignal>().Dispatch(GameEvent.SkillEvent.Buy, "14106");
+		Transform row = GameObject.Find("Canvas/Hero/List").transform.Cast<Transform>().Where(t => t.name == "Skill(Clone)").ElementAt(5);
+		Assert.Equal("1", row.Find("Level").GetComponent<Text>().text);
+		// The copper reaches the live scene's rows only.
+		Assert.True(GameObject.Find("Canvas/Hero/List/Skill(Clone)/Buy").GetComponent<Button>().interactable);
+		Assert.False(old.interactable);
+		// The rebirth resets the panel and goes on to the stage switch.
+		var switches = new List<bool>();
+		context.Get<SwitchScenesSignal>().AddListener(switches.Add);
+		context.Get<HeroSkillSignal>().Dispatch(GameEvent.SkillEvent.Use, "14107");
+		Assert.Equal(new[] { false }, switches);
+	}
+
+	[Fact]
+	public void InfoPopupsShowTheChosenItemOnly()
+	{
+		IPartnersModel partners = Game.Play().Get<IPartnersModel>();
+		partners.SyncServerData(new ServerPartnersModel { id = "13101", level = 5, resetlevel = 2005 });
+		PartnerInfo.Show(partners.GetPlayerPartner("13101"), partners.GetPartnerConfigById("13101"));
+		Assert.Equal("重生次数:2", Game.Text("Canvas/PartnerInfo/ResetLevel"));
+		// A partner not yet recruited has no rebirths.
+		PartnerInfo.Show(null, partners.GetPartnerConfigById("13102"));
+		Assert.Equal("", Game.Text("Canvas/PartnerInfo/ResetLevel"));
+		// An ability with no icon in the cache still opens its popup.
+		QuakInfo.Show(new QuakeConfig.Quake { id = "15199", name = "沙" }, 1);
+		Assert.Equal("沙", Game.Text("Canvas/QuakInfo/Name"));
+		Assert.True(GameObject.Find("Canvas/QuakInfo").GetComponent<WindowManager>().isShow);
+	}
+
+	[Fact]
+	public void DeadPartnerAndExpiredItemAreOfferedForTheirIngots()
+	{
+		MainContext context = Game.Play();
+		IHeroModel hero = context.Get<IHeroModel>();
+		IPartnersModel partners = context.Get<IPartnersModel>();
+		// Dead, with the ingots to revive it but no copper to recruit: its row revives it.
+		Fresh.Copper(context, partners.GetPartnerConfigById("13101").startPrice);
+		context.Get<PartnerSignal>().Dispatch(GameEvent.PartnersEvent.Buy, "13101", 1);
+		IPartners p = partners.GetPlayerPartner("13101");
+		p.setDeath();
+		hero.AddIngot((long)p.RevivePrice());
+		EngineHost.Run(0.6f);
+		Game.Click("Canvas/Partners/List/Partner(Clone)/Buy");
+		Assert.False(p.isDeath);
+		Assert.Equal(0, hero.ingot);
+		// An expired 16104 is offered again only when the ingots cover it.
+		context.Get<IPropsMode>().logEndTime["16104"] = DateTime.Now.AddSeconds(-1);
+		EngineHost.Run(0.1f);
+		Assert.False(GameObject.Find("Canvas/Shop/Items/16104/Buy").GetComponent<Button>().interactable);
+	}
+
+	[Fact]
+	public void PartnerRowsAndPollKeepInStepAndEndWithTheirScene()
+	{
+		IHeroModel old = Game.Play().Get<IHeroModel>();
+		MainContext context = Game.Play();
+		IHeroModel hero = context.Get<IHeroModel>();
+		IPartnersModel partners = context.Get<IPartnersModel>();
+		// Showing the offered 13101 again replaces its row.
+		PartnersUIView rows = GameObject.Find("Canvas/Partners/List").GetComponent<PartnersUIView>();
+		int count = rows.transform.childCount;
+		rows.ShowNoBuyParteners(partners.GetPartnerConfigById("13101"));
+		EngineHost.Frame();
+		Assert.Equal(count, rows.transform.childCount);
+		// An open partner missing from the model does not stop the poll that files partners.
+		hero.openPartners.Add("13102");
+		EngineHost.Run(0.3f);
+		hero.openPartners.Remove("13102");
+		partners.Add("13101", 1, 1);
+		hero.openPartners.Add("13101");
+		old.openPartners.Add("13101");
+		EngineHost.Run(0.3f);
+		Assert.Contains("13101", hero.alivePartners);
+		// The first scene's poll ended with it.
+		Assert.Empty(old.alivePartners);
 	}
 }

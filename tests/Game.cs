@@ -45,12 +45,16 @@ static class Game
 
 	/// <summary>
 	/// The game as the example host starts it: the loading scene, its Start button, then the main
-	/// scene with its views registered. Returns the main scene's context.
+	/// scene (changed by change, if given) with its views registered. Returns its context.
 	/// </summary>
-	public static MainContext Play()
+	public static MainContext Play(Action change = null)
 	{
 		NoBuffs();
 		Scenes.Register();
+		if (change != null)
+		{
+			EngineHost.RegisterScene("MainScene", () => { Scenes.Game(); change(); });
+		}
 		EngineHost.LoadScene("Loading");
 		EngineHost.Frame();
 		Click("Start");

@@ -220,6 +220,8 @@ public class RulesTests
 		DateTime used = sm.UseTime["14101"];
 		Assert.False(sm.SkillReady("14101"));
 		Assert.InRange(sm.RemainingEffectiveTime("14101"), 14, 15);
+		// In use, level 2 gives startProperty + upleveladd, as the skill panel shows.
+		Assert.Equal(1 + 0.5f, sm.getValue("14101", 2));
 		Assert.Equal(75, (sm.LogTime["14101"] - used).TotalSeconds);
 		Thread.Sleep(10);
 		sm.UseSkill("14101");

@@ -96,7 +96,8 @@ public class ServerTests : IDisposable
 		Assert.Equal(12, monster.BigCheckpoint);
 		Assert.Equal(4, monster.SmallCheckpoint);
 		Assert.Equal(15, context.Get<IPartnersModel>().GetPlayerPartner("13101").level);
-		Assert.Equal(used + TimeSpan.FromSeconds(skills.getSkillConfig("14101").cd), skills.LogTime["14101"]);
+		// The cooldown runs as from UseSkill: cd plus the active time.
+		Assert.Equal(used + TimeSpan.FromSeconds(skills.getSkillConfig("14101").cd + skills.getSkillConfig("14101").time), skills.LogTime["14101"]);
 		Assert.Equal(protect, context.Get<IPropsMode>().logEndTime["16104"]);
 		Assert.Equal(-100, GlobalProperty.GetBuff("17302"));
 		Assert.False(askName.isShow);

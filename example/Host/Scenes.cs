@@ -28,7 +28,7 @@ public static class Scenes
 		Label("Text", Btn("Start", null, 0, 0, 200, 60, init.Jump).transform, 0, 0, "Start");
 	}
 
-	static void Game()
+	public static void Game()
 	{
 		new GameObject("Context").AddComponent<MainContextRoot>();
 

@@ -24,7 +24,7 @@ namespace fenreRix
 			  int index2 = 0;
 			  for (int i2 = array.Length - 1; i2 > 0; i2--)
 			  {
-				 index = LRandom.Next(0, length);
+				 index = LRandom.Next(0, i2 + 1);
 				 index2 = array[i2];
 				 array[i2] = array[index];
 				 array[index] = index2;

@@ -258,6 +258,11 @@ namespace MainScene
 			self.AddIngot(num);
 		}
 
+		public static long sIngot
+		{
+			get { return self.ingot; }
+		}
+
 		public void ResetLevel(int Checkpoint)
 		{
 			// The reward is doubled only when no opened partner is dead and at least one is alive.

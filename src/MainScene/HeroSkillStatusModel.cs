@@ -60,8 +60,9 @@ namespace MainScene
 
 		/// <summary>
 		/// Returns 0 unless the skill is currently active. Below the max level the value is
-		/// startProperty times (level - 1), with levels 0–2 all giving startProperty; at or above
-		/// price.Count it switches to startProperty + upleveladd * (price.Count - 1).
+		/// startProperty + upleveladd * (level - 1), with levels 0 and 1 giving startProperty, as
+		/// the skill panel shows; at or above price.Count it is startProperty + upleveladd *
+		/// (price.Count - 1).
 		/// </summary>
 		public float getValue(string id,int level)
 		{
@@ -74,7 +75,7 @@ namespace MainScene
 						return skill_config[id].startProperty;
 					}
 					else
-						return skill_config[id].startProperty * (float)(level -1);
+						return skill_config[id].startProperty + skill_config[id].upleveladd * (float)(level -1);
 				}
 				else
 					return skill_config[id].startProperty + skill_config[id].upleveladd * (float)(skill_config[id].price.Count - 1);
@@ -243,15 +244,17 @@ namespace MainScene
 		}
 
 		/// <summary>
-		/// The rebuilt cooldown uses the raw cd only, without buff scaling or the active time, so
-		/// it can differ from what UseSkill would have set.
+		/// The cooldown is rebuilt from the time of use as UseSkill sets it: cd plus active time,
+		/// each scaled by its buff.
 		/// </summary>
 		public void SyncServerData (IHeroSkillStatusModel hm)
 		{
 			LogTime = new Dictionary<string, DateTime>();
+			var addcd = GlobalProperty.GetBuff("17702") > -1 ? 1 + 1 * (float)GlobalProperty.GetBuff("17702") : 1.0f;
+			var addtime = GlobalProperty.GetBuff("17701") > -1 ? 1 + 1 * (float)GlobalProperty.GetBuff("17701") : 1.0f;
 			foreach(var id in hm.UseTime.Keys)
 			{
-				LogTime[id] = hm.UseTime[id] + new TimeSpan(0,0,skill_config[id].cd);
+				LogTime[id] = hm.UseTime[id] + new TimeSpan(0, 0, (int)Math.Floor(skill_config[id].cd * addcd + skill_config[id].time * addtime));
 			}
 			UseTime = hm.UseTime;
 		}

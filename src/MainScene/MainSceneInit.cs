@@ -26,10 +26,13 @@ namespace MainScene
                 yield return null;
             }
             op = Application.LoadLevelAsync(MainScene);
-            // With activation held, the operation stops near 0.9 and yield return op does not
-            // resume until Jump lets it activate.
+            // With activation held, the operation stops at 0.9 and is not done until Jump lets it
+            // activate, so the wait is on its progress.
             op.allowSceneActivation = false;
-            yield return op;
+            while (op.progress < 0.9f)
+            {
+                yield return null;
+            }
             if (AutoJump)
             {
                 yield return new WaitForSeconds(1);

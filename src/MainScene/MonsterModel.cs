@@ -65,6 +65,7 @@ namespace MainScene
 				{
 					_smallcheckpoint =  0;
 					HP = MaxHP;
+					sSmallCheckpoint = _smallcheckpoint;
 					return;
 				}
 				else if(_smallcheckpoint > MaxSmallCheckpoint + 1)
@@ -155,9 +156,9 @@ namespace MainScene
 		{
 			challengeBossFailure = false;
 			// This jumps straight to the boss slot without going through the SmallCheckpoint
-			// setter, so BigCheckpoint does not advance.
+			// setter, so BigCheckpoint does not advance. The boss gets the setter's 17102 bonus.
 			_smallcheckpoint = MaxSmallCheckpoint + 1;
-			HP = MaxHP;
+			HP = MaxHP * (1 + GlobalProperty.GetBuff("17102")/100);
 		}
 
 		public void ChallengeBossFailure()

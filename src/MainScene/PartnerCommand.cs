@@ -32,9 +32,9 @@ namespace MainScene
 				}
 				break;
 			case GameEvent.PartnersEvent.Revival:
-				// The same price PartnerUI shows: every 100 s since the death takes one ingot off.
+				// The same price PartnerUI shows: every 100 s since the death takes one ingot off, down to 0.
 				double dead = (DateTime.Now - ConstantValues.origin).TotalSeconds - partner.DeathTime;
-				int price = Math.Abs((int)(partner.RevivePrice() - Math.Floor(dead / 100)));
+				int price = Math.Max(0, (int)(partner.RevivePrice() - Math.Floor(dead / 100)));
 				if(hero.BuyProps(price))
 				{
 					partner.Revive();

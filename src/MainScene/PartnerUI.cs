@@ -291,9 +291,20 @@ namespace MainScene
                     	loglevel = 0;
                 MoneyIcon.sprite = MoneyIcon_ingot;
 
-                        // A dead partner's button is gated on the recruit price (startPrice) in
-                        // copper, not on the revive price shown.
-                        if (logcopper >= _pc.startPrice)
+                        Icon.color = death_color;
+                        // The time since death is counted in whole 100-second steps and subtracted
+                        // from the revive price. For example, 350 s off a price of 10 gives 7. The
+                        // price goes no lower than 0 once the steps exceed it.
+                        System.TimeSpan span = System.DateTime.Now - ConstantValues.origin;
+                        double curtime = span.TotalSeconds - _pr.DeathTime;
+                        //复活价格
+                        curtime = System.Math.Floor(curtime / 100);
+                        //目前需要
+                        int price = System.Math.Max(0, (int)(_pr.RevivePrice() - curtime));
+                        ButtonPriceText.text = price.ToString();
+                        // A dead partner's button is gated on the hero's ingots against the revive
+                        // price shown.
+                        if (HeroModel.sIngot >= price)
                         {
                             BuyAndUplevel.interactable = true;
                         }
@@ -301,22 +312,10 @@ namespace MainScene
                         {
                             BuyAndUplevel.interactable = false;
                         }
-                        Icon.color = death_color;
-                        // The time since death is counted in whole 100-second steps and subtracted
-                        // from the revive price. For example, 350 s off a price of 10 gives 7. Abs
-                        // keeps the shown value positive once the steps exceed the price.
-                        System.TimeSpan span = System.DateTime.Now - ConstantValues.origin;
-                        double curtime = span.TotalSeconds - _pr.DeathTime;
-                        //复活价格
-                        curtime = System.Math.Floor(curtime / 100);
-                        //目前需要
-                        int price = System.Math.Abs((int)(_pr.RevivePrice() - curtime));
-                        ButtonPriceText.text = price.ToString();
                         // The remaining time is shown as mm:ss from a DateTime built at MinValue.
-                        // Abs turns overdue time into a positive count, and minutes wrap past an
-                        // hour.
+                        // Overdue time shows as 00:00, and minutes wrap past an hour.
                         double eta = _pr.ReviveTime() - ((System.DateTime.Now - ConstantValues.origin).TotalSeconds - _pr.DeathTime);
-                        eta = System.Math.Abs(eta);
+                        eta = System.Math.Max(0, eta);
                         System.DateTime startTime = System.DateTime.MinValue;
                         System.DateTime dtime = startTime.Add(new System.TimeSpan(0, 0, 0, (int)eta));
                          if(LanguageSwitching.language == LanguageSwitching.Language.en_us){

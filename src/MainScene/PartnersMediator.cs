@@ -23,16 +23,19 @@ namespace MainScene
             partnerSignal.Listener += Refresh;
             Action upPartners = null;
             // Self-rescheduling poll: every 0.2 seconds it syncs partner animations and attack
-            // loops with the hero model's open, alive and dead lists.
+            // loops with the hero model's open, alive and dead lists. It ends with the view.
             upPartners = () =>
             {
-                foreach (var id in hero_model.openPartners)
-                    hero_model.FlashPartners(pm.GetPlayerPartner(id));
+                if (view == null)
+                    return;
 
                 // An exception is only logged so the reschedule below still runs; without it, one
                 // bad partner would stop all future updates.
                 try
                 {
+                    foreach (var id in hero_model.openPartners)
+                        hero_model.FlashPartners(pm.GetPlayerPartner(id));
+
                     foreach (var id in hero_model.openPartners)
                         view.UpdatePartners(pm.GetPlayerPartner(id));
 

@@ -74,8 +74,13 @@ namespace MainScene
 
                 lock (lo)
                 {
-                    // Indexer assignment replaces any existing panel for this id, but the old
-                    // object is neither destroyed nor unsubscribed.
+                    // An existing panel for this id is unsubscribed and destroyed, as Reset does,
+                    // before the new one replaces it.
+                    if (ui_list.ContainsKey(pc.id))
+                    {
+                        UpHeroCopperEvent -= ui_list[pc.id].UpHeroCopper;
+                        Destroy(ui_list[pc.id].gameObject);
+                    }
                     ui_list[pc.id] = UIplane;
                     ui_list[pc.id].callback = onClick;
                 }

@@ -70,8 +70,7 @@ namespace MainScene
 				{
 					GlobalProperty.UpdateBuff(id, "17302", -100);
 				}
-				// A self-rescheduling check. Once expired, it clears the buff, yet it still pushes
-				// itself again with a negative delay.
+				// A self-rescheduling check. Once expired, it clears the buff and stops.
 				Action timeout = null;
 				timeout = new Action(delegate {
 					var t  = (logEndTime[id] - DateTime.Now).TotalSeconds;
@@ -79,7 +78,10 @@ namespace MainScene
 					{
 						GlobalProperty.CleanBindIdBuff(id,"17302");
 					}
-					ExecuteQueues.Push(timeout, (float)t);
+					else
+					{
+						ExecuteQueues.Push(timeout, (float)t);
+					}
 				});
 				ExecuteQueues.Push(timeout, (float)a);
 				break;

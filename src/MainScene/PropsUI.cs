@@ -86,14 +86,17 @@ namespace MainScene {
                         if (ts_log != null) {
                             ts_log.text = logBtnStr;
                         }
-                        Btn.interactable = true;
+                        // Once expired it can be bought again, if the ingots cover the price.
+                        if (hero.ingot >= Price) {
+                            Btn.interactable = true;
+                        }
                     }
 
                     if (ts_log != null && ts_s > 0) {
-                        // Building a DateTime from the span's ticks lets it format as HH:mm:ss;
-                        // spans of 24 hours or more wrap around in the hours field.
+                        // Building a DateTime from the span's ticks lets it format mm:ss; the hours
+                        // are the span's whole hours, so 24 hours or more do not wrap.
                         var ts_log_real = new DateTime(ts.Ticks);
-                        ts_log.text = ts_log_real.ToString("HH\\:mm\\:ss");
+                        ts_log.text = ((int)ts.TotalHours).ToString("00") + ts_log_real.ToString("\\:mm\\:ss");
                     }
                 }
             }

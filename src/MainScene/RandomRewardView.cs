@@ -50,7 +50,7 @@ namespace MainScene
                 // clears show.
                 fly_Sequence.Kill(false);
             }
-            recttransform.DOLocalMove(start_pos, 1).SetEase(Ease.Linear).OnComplete(delegate
+            recttransform.DOAnchorPos3D(start_pos, 1).SetEase(Ease.Linear).OnComplete(delegate
             {
                 show = false;
             });
@@ -103,7 +103,7 @@ namespace MainScene
                     }
                     fly_Sequence.OnComplete(() =>
                     {
-                        recttransform.DOLocalMove(start_pos, 1).SetEase(Ease.Linear).OnComplete(delegate
+                        recttransform.DOAnchorPos3D(start_pos, 1).SetEase(Ease.Linear).OnComplete(delegate
                         {
                             show = false;
                         });

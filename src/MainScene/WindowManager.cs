@@ -44,6 +44,7 @@ namespace MainScene
 			}
 		}  
     	private static System.Action<GameObject, WMEvent, int> fz;
+		private System.Action<GameObject, WMEvent, int> onWindowsEvent;
 		public float AniTime = 0.2f;
 		public bool isShow = true;
 		public bool isMutex = false;
@@ -82,9 +83,9 @@ namespace MainScene
 				HideColor[img] = new Color(img.color.r, img.color.g, img.color.b, 0.0f);
 			}
 
-			// Every instance listens. When another window in an exclusive group shows, this one
-			// hides.
-			fz += (GameObject go, WMEvent wme, int group) => {
+			// Every instance listens until it is destroyed. When another window in an exclusive
+			// group shows, this one hides.
+			fz += onWindowsEvent = (GameObject go, WMEvent wme, int group) => {
 				if(go == this.gameObject){
 					return;
 				}
@@ -93,6 +94,10 @@ namespace MainScene
 					isShow = false;
 				}
 			};			
+		}
+
+		void OnDestroy () {
+			fz -= onWindowsEvent;
 		}
 
 		public void SwitchDisplay(){

@@ -78,6 +78,7 @@ namespace UnityEngine
 		}
 
 		// Awake and OnEnable run at once when the object is active (after the build during a scene build).
+		// An object holds one Renderer: adding a second gives null.
 		public Component AddComponent(Type componentType)
 		{
 			if (componentType == typeof(Transform))
@@ -86,6 +87,11 @@ namespace UnityEngine
 			{
 				MakeRect();
 				return tr;
+			}
+			if (typeof(Renderer).IsAssignableFrom(componentType) && GetComponent<Renderer>() != null)
+			{
+				Debug.LogError(name + " already has a Renderer: no " + componentType.Name + " added");
+				return null;
 			}
 			if (typeof(UIBehaviour).IsAssignableFrom(componentType))
 				MakeRect();

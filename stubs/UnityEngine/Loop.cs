@@ -709,6 +709,12 @@ namespace UnityEngine
 			get { return done; }
 		}
 
+		// The scene is ready at once: 0.9 while its activation is held, 1 once done.
+		public float progress
+		{
+			get { return done ? 1f : 0.9f; }
+		}
+
 		public bool allowSceneActivation { get; set; } = true;
 	}
 

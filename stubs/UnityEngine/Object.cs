@@ -90,6 +90,12 @@ namespace UnityEngine
 			Engine.destroyQueue.Add(new KeyValuePair<Object, double>(obj, t > 0 ? Engine.Now + t : -1));
 		}
 
+		// The object goes at once.
+		public static void DestroyImmediate(Object obj)
+		{
+			Engine.DestroyNow(obj);
+		}
+
 		// Keeps the root of the object's hierarchy when another scene loads.
 		public static void DontDestroyOnLoad(Object target)
 		{
