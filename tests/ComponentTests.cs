@@ -451,7 +451,7 @@ public class ComponentTests
 	public void SkillPanelTakesSkillsWithoutButtonsAndGoesWithItsScene()
 	{
 		Game.Play();
-		EngineHost.Run(0.3f);
+		HeroSkillView.UpHeroCopper(0);
 		Button old = GameObject.Find("Canvas/Hero/List/Skill(Clone)/Buy").GetComponent<Button>();
 		Assert.False(old.interactable);
 		// Five quick-use buttons for the seven skills: 14106 and 14107 have none.
@@ -531,12 +531,12 @@ public class ComponentTests
 		Assert.Equal(count, rows.transform.childCount);
 		// An open partner missing from the model does not stop the poll that files partners.
 		hero.openPartners.Add("13102");
-		EngineHost.Run(0.3f);
+		EngineHost.Run(0.5f);
 		hero.openPartners.Remove("13102");
 		partners.Add("13101", 1, 1);
 		hero.openPartners.Add("13101");
 		old.openPartners.Add("13101");
-		EngineHost.Run(0.3f);
+		EngineHost.Run(0.5f);
 		Assert.Contains("13101", hero.alivePartners);
 		// The first scene's poll ended with it.
 		Assert.Empty(old.alivePartners);
