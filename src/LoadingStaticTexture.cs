@@ -50,10 +50,9 @@ public class LoadingStaticTexture : MonoBehaviour
                 temp.LoadImage(zipData.date);
                 // Passing true makes the texture no longer readable from script after upload.
                 temp.Apply(false, true);
-                Sprite s = Sprite.Create(temp,
+                CacheSprite[zipData.name] = Sprite.Create(temp,
                           new Rect(0, 0, temp.width, temp.height),
                           new Vector2(0.5f, 0.5f), PixelsPerUnit);
-                CacheSprite[zipData.name] = s;
             }
         }
 
@@ -70,8 +69,7 @@ public class LoadingStaticTexture : MonoBehaviour
             if (logShowTexture != ShowTexture
                 && CacheSprite[ShowTexture + ".png"] != null)
             {
-                Sprite s = CacheSprite[ShowTexture + ".png"] as Sprite;
-                show.sprite = s;
+                show.sprite = CacheSprite[ShowTexture + ".png"] as Sprite;
                 logShowTexture = ShowTexture;
 
             }

@@ -45,10 +45,9 @@ public class LoadingUITexture : MonoBehaviour
                 temp.wrapMode = TextureWrapMode.Repeat;
                 temp.LoadImage(zipData.date);
                 temp.Apply(false, true);
-                Sprite s = Sprite.Create(temp,
+                CacheSprite[zipData.name] = Sprite.Create(temp,
                           new Rect(0, 0, temp.width, temp.height),
                           new Vector2(0.5f, 0.5f), PixelsPerUnit);
-                CacheSprite[zipData.name] = s;
             }
         }
         else if (ShowTexture != null && ShowTexture != string.Empty)
@@ -59,10 +58,9 @@ public class LoadingUITexture : MonoBehaviour
             ReadCacheTexture2D.GetTexture2D(ShowTexture + ".png", out tex);
             if (tex != null)
             {
-                Sprite s = Sprite.Create(tex,
+                CacheSprite[ShowTexture + ".png"] = Sprite.Create(tex,
                           new Rect(0, 0, tex.width, tex.height),
                           new Vector2(0.5f, 0.5f), PixelsPerUnit);
-                CacheSprite[ShowTexture + ".png"] = s;
             }
 
         }
@@ -84,8 +82,7 @@ public class LoadingUITexture : MonoBehaviour
             if (logShowTexture != ShowTexture
                 && CacheSprite.ContainsKey(ShowTexture + ".png"))
             {
-                Sprite s = CacheSprite[ShowTexture + ".png"] as Sprite;
-                UISprite.sprite = s;
+                UISprite.sprite = CacheSprite[ShowTexture + ".png"] as Sprite;
                 logShowTexture = ShowTexture;
             }
         }

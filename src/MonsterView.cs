@@ -168,7 +168,7 @@ public class MonsterView : View {
 			tf.localScale = BossSize;
 			tf.localPosition = BossPos;
 		}
-        ani.SetInteger("Id", Convert.ToInt32(mm.id));
+        ani.SetInteger("Id", mm.id);
         
     }
 
@@ -180,7 +180,7 @@ public class MonsterView : View {
         CopperBOOM.gameObject.SetActive(true);
         Vector3 v = CopperBOOM.gameObject.transform.position;
         CopperBOOM.BOOM();
-        GameObject go = GameObject.Instantiate(CopperBOOMPrefab, v, Quaternion.identity) as GameObject;
+        GameObject go = GameObject.Instantiate(CopperBOOMPrefab, v, Quaternion.identity);
         CopperBOOM = go.GetComponent<CopperEffect>();
         go.SetActive(false);
     }

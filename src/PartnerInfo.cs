@@ -41,8 +41,7 @@ public class PartnerInfo : MonoBehaviour {
 		ReadCacheTexture2D.GetTexture2D("icon_"+pc.id+".png" , out texture);
 		if (pr == null) {
 			// A partner with no cached icon shows none.
-			Sprite temp = texture == null ? null : Sprite.Create(TexColored.Texture2DToGray(texture),new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f),100);
-			self.Icon.sprite = temp;
+			self.Icon.sprite = texture == null ? null : Sprite.Create(TexColored.Texture2DToGray(texture),new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f),100);
 			if(pc.startDPS > 1000000) {
 				self.Dps.text = pc.startDPS.ToString("#.##e+0");
 			}else{
@@ -52,8 +51,7 @@ public class PartnerInfo : MonoBehaviour {
 			self.Level.text = "Lv 1";
 			self.ResetLevel.text = string.Empty;
 		} else {
-			Sprite temp = texture == null ? null : Sprite.Create(texture,new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f),100);
-			self.Icon.sprite = temp;
+			self.Icon.sprite = texture == null ? null : Sprite.Create(texture,new Rect(0f,0f,texture.width,texture.height),new Vector2(0.5f,0.5f),100);
 			self.Level.text = "Lv " + pr.level.ToString();
             // The rebirth count is resetlevel / 1000 with integer division. For example, 2500
             // shows 2.

@@ -25,16 +25,13 @@ public class QuakInfo : MonoBehaviour {
     public static void Show(QuakeConfig.Quake qc, int level) {
         Texture2D tex = null;
         ReadCacheTexture2D.GetTexture2D("icon_" + qc.id + ".png", out tex);
-        Sprite spr;
         // Level 0 means not owned: the icon is greyed and shown as Lv 1. An ability with no cached
         // icon shows none.
         if (level == 0) {
-            spr = tex == null ? null : Sprite.Create(TexColored.Texture2DToGray(tex), new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
-            self.Icon.sprite = spr;
+            self.Icon.sprite = tex == null ? null : Sprite.Create(TexColored.Texture2DToGray(tex), new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
             self.Level.text = "Lv 1";
         } else {
-            spr = tex == null ? null : Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
-            self.Icon.sprite = spr;
+            self.Icon.sprite = tex == null ? null : Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
             self.Level.text = "Lv " + level.ToString();
         }
         

@@ -35,8 +35,7 @@ public class QuakeUI : MonoBehaviour {
         Texture2D tex = null;
         ReadCacheTexture2D.GetTexture2D("icon_"+q.id+".png", out tex);
         if(tex != null) {
-            Sprite spr = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
-            this.Icon.sprite = spr;
+            this.Icon.sprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
         }
     }
 

@@ -92,9 +92,7 @@ public class SkillButtonUI : MonoBehaviour {
                 // cooldown fill is skipped; continue still waits 0.2 s at the loop top.
                 if (ar > 0) {
                     ETA.fillAmount = 0;
-                    DateTime dt = DateTime.MinValue;
-                    DateTime adtime = dt.Add(new TimeSpan(0, 0, (int)ar));
-                    CDText.text = adtime.ToString("mm\\:ss");
+                    CDText.text = DateTime.MinValue.Add(new TimeSpan(0, 0, (int)ar)).ToString("mm\\:ss");
                     continue;
                 }
 
@@ -105,9 +103,7 @@ public class SkillButtonUI : MonoBehaviour {
                 // SkillReady reports true.
                 if (fa > 0) {
                     ETA.fillAmount = fa;
-                    DateTime dt = DateTime.MinValue;
-                    DateTime dtime = dt.Add(ts);
-                    CDText.text = dtime.ToString("mm\\:ss");
+                    CDText.text = DateTime.MinValue.Add(ts).ToString("mm\\:ss");
                 }
             }
         }

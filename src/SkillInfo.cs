@@ -19,14 +19,11 @@ public class SkillInfo : MonoBehaviour {
     public static void Show(HeroSkillsConfig.Skill sk, int level) {
         Texture2D tex = null;
         ReadCacheTexture2D.GetTexture2D("icon_" + sk.id + ".png", out tex);
-        Sprite spr;
         if (level == 0) {
-            spr = tex == null ? null : Sprite.Create(TexColored.Texture2DToGray(tex), new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
-            self.Icon.sprite = spr;
+            self.Icon.sprite = tex == null ? null : Sprite.Create(TexColored.Texture2DToGray(tex), new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
             self.Level.text = "Lv 1";
         } else {
-            spr = tex == null ? null : Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
-            self.Icon.sprite = spr;
+            self.Icon.sprite = tex == null ? null : Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
             self.Level.text = "Lv " + level.ToString();
         }
                

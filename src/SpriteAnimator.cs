@@ -112,10 +112,9 @@ public class SpriteAnimator : MonoBehaviour
 
                 for (int j = 0; j < len; j++)
                 {
-                    Sprite s = Sprite.Create(tex,
+                    cacheSprite[spname + "_" + (j + 1)] = Sprite.Create(tex,
                             new Rect(j * tex.height, 0, tex.height, tex.height),
                             new Vector2(0.5f, 0.5f), PixelsPerUnit);
-                    cacheSprite[spname + "_" + (j + 1)] = s;
                 }
 
                 if (cacheSprite.ContainsKey(spname + "_" + i))
@@ -132,7 +131,7 @@ public class SpriteAnimator : MonoBehaviour
     {
         if (Effect != null)
         {
-            var go = Instantiate(Effect, transform.position + EffectOffset, Quaternion.identity) as GameObject;
+            var go = Instantiate(Effect, transform.position + EffectOffset, Quaternion.identity);
             // The spawned effect is destroyed after 10 seconds.
             Destroy(go, 10);
         }

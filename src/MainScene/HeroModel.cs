@@ -42,16 +42,16 @@ namespace MainScene
 		{
 			// Damage grows exponentially with level, e.g. level 1 gives about 10.93 * e^0.0604 ≈
 			// 11.61.
-			get{return 10.9295 * Math.Exp(0.0604 * Convert.ToDouble(level));}
+			get{return 10.9295 * Math.Exp(0.0604 * level);}
 		}
 		public double next_damage
 		{
-			get{return 10.9295 * Math.Exp(0.0604 * Convert.ToDouble(level + 1));}
+			get{return 10.9295 * Math.Exp(0.0604 * (level + 1));}
 		}
 		public double upmoney
 		{
 			// Cost of the next single level; level 1 costs about 5 * e^0.0745 ≈ 5.39 copper.
-			get{return 5 * Math.Exp(0.0745 * Convert.ToDouble(level));}
+			get{return 5 * Math.Exp(0.0745 * level);}
 		}
 
 		public int critProbability{get;set;}

@@ -75,10 +75,10 @@ namespace MainScene
 						return skill_config[id].startProperty;
 					}
 					else
-						return skill_config[id].startProperty + skill_config[id].upleveladd * (float)(level -1);
+						return skill_config[id].startProperty + skill_config[id].upleveladd * (level -1);
 				}
 				else
-					return skill_config[id].startProperty + skill_config[id].upleveladd * (float)(skill_config[id].price.Count - 1);
+					return skill_config[id].startProperty + skill_config[id].upleveladd * (skill_config[id].price.Count - 1);
 			}
 			else
 			{

@@ -105,11 +105,11 @@ namespace MainScene
 			get
 			{ 
 				if(!isBOSS)
-					return 18.496 * Math.Exp(0.4511 * Convert.ToDouble(BigCheckpoint));
+					return 18.496 * Math.Exp(0.4511 * BigCheckpoint);
 				else
 				{
-					return Convert.ToDouble(magnification[BigCheckpoint % magnification.Count]) * 
-						(18.496 * Math.Exp(0.4511 * Convert.ToDouble(BigCheckpoint)));
+					return magnification[BigCheckpoint % magnification.Count] * 
+						(18.496 * Math.Exp(0.4511 * BigCheckpoint));
 				}
 					
 			}
@@ -120,7 +120,7 @@ namespace MainScene
 			{ 
 				if(!isBOSS)
 				{
-					var r = 0.3969 * Math.Exp(0.4637 * Convert.ToDouble(BigCheckpoint));
+					var r = 0.3969 * Math.Exp(0.4637 * BigCheckpoint);
 					// The copper reward is floored at 1 (before the boss multiplier) for low
 					// checkpoints where the curve is below 1.
 					if(r < 1)
@@ -129,11 +129,11 @@ namespace MainScene
 				}
 				else
 				{
-					var r = 0.3969 * Math.Exp(0.4637 * Convert.ToDouble(BigCheckpoint));
+					var r = 0.3969 * Math.Exp(0.4637 * BigCheckpoint);
 					if(r < 1)
-						return Convert.ToDouble(magnification[BigCheckpoint % magnification.Count]) * 1;
+						return magnification[BigCheckpoint % magnification.Count] * 1;
 					else
-						return Convert.ToDouble(magnification[BigCheckpoint % magnification.Count]) * r;
+						return magnification[BigCheckpoint % magnification.Count] * r;
 				}
 			}
 		}

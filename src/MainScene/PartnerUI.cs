@@ -56,8 +56,7 @@ namespace MainScene
 			skillList = new List<Image>();
 			skillopenList = new Dictionary<Image, Text>();
 			Image[] temps = miniSkillList.GetComponentsInChildren<Image>();
-			int tempi = temps.Length;
-			for (int i = 0; i < tempi; i++)
+			for (int i = 0; i < temps.Length; i++)
 			{
 				temps[i].color = hide_color;
 				skillList.Add(temps[i]);
@@ -316,8 +315,7 @@ namespace MainScene
                         // Overdue time shows as 00:00, and minutes wrap past an hour.
                         double eta = _pr.ReviveTime() - ((System.DateTime.Now - ConstantValues.origin).TotalSeconds - _pr.DeathTime);
                         eta = System.Math.Max(0, eta);
-                        System.DateTime startTime = System.DateTime.MinValue;
-                        System.DateTime dtime = startTime.Add(new System.TimeSpan(0, 0, 0, (int)eta));
+                        System.DateTime dtime = System.DateTime.MinValue.Add(new System.TimeSpan(0, 0, 0, (int)eta));
                          if(LanguageSwitching.language == LanguageSwitching.Language.en_us){
                             DPS.text = "Revive time:"+dtime.ToString("mm\\:ss");
                             NextDPS.text = "Revive";
@@ -346,8 +344,7 @@ namespace MainScene
             ReadCacheTexture2D.GetTexture2D("icon_"+pc.id+".png" , out t);
             if (t != null)
             {
-                Sprite temp = Sprite.Create(t, new Rect(0f, 0f, t.width, t.height), new Vector2(0.5f, 0.5f), 100);
-                Icon.sprite = temp;
+                Icon.sprite = Sprite.Create(t, new Rect(0f, 0f, t.width, t.height), new Vector2(0.5f, 0.5f), 100);
             }
 		}
         /// <summary>
@@ -362,8 +359,7 @@ namespace MainScene
             ReadCacheTexture2D.GetTexture2D("icon_"+pc.id+".png" , out temp);
             if (temp != null)
             {
-                Sprite s1 = Sprite.Create(TexColored.Texture2DToGray(temp), new Rect(0f, 0f, temp.width, temp.height), new Vector2(0.5f, 0.5f), 100);
-                Icon.sprite = s1;
+                Icon.sprite = Sprite.Create(TexColored.Texture2DToGray(temp), new Rect(0f, 0f, temp.width, temp.height), new Vector2(0.5f, 0.5f), 100);
             }
             Texture2D temp2 = null;
             skillList[0].color = show_color;

@@ -28,8 +28,7 @@ namespace MainScene {
                 Texture2D tex = null;
                 ReadCacheTexture2D.GetTexture2D("icon_" + Id + ".png", out tex);
                 if (tex != null) {
-                    Sprite spr = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
-                    this.Icon.sprite = spr;
+                    this.Icon.sprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
                 }
             }
             this.hero = hero;
@@ -95,8 +94,7 @@ namespace MainScene {
                     if (ts_log != null && ts_s > 0) {
                         // Building a DateTime from the span's ticks lets it format mm:ss; the hours
                         // are the span's whole hours, so 24 hours or more do not wrap.
-                        var ts_log_real = new DateTime(ts.Ticks);
-                        ts_log.text = ((int)ts.TotalHours).ToString("00") + ts_log_real.ToString("\\:mm\\:ss");
+                        ts_log.text = ((int)ts.TotalHours).ToString("00") + new DateTime(ts.Ticks).ToString("\\:mm\\:ss");
                     }
                 }
             }

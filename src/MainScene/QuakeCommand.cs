@@ -37,7 +37,7 @@ namespace MainScene
 			case GameEvent.QuakeEvent.Uplevel:
 				int level = hero.quakeLevel[id];
 				var uplevelPrice = quakes.findQuakeById(id).uplevelPrice;
-				if(level - 1 < uplevelPrice.Count && hero.BuyQuake((long)uplevelPrice[level - 1]))
+				if(level - 1 < uplevelPrice.Count && hero.BuyQuake(uplevelPrice[level - 1]))
 				{
 					hero.quakeLevel[id] = level + 1;
 				}

@@ -37,7 +37,7 @@ namespace MainScene
 			// Prices are stored 1-based: a config list of [100, 250] becomes {1: 100, 2: 250}.
 			for(int i=0;i<qc.getPrice.Count;i++)
 				{
-					getPrice[i+1] = (long)qc.getPrice[i];
+					getPrice[i+1] = qc.getPrice[i];
 				}
 		}
 

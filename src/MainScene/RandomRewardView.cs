@@ -67,7 +67,7 @@ namespace MainScene
             // a fixed depth.
             CopperBOOM.gameObject.transform.position = new Vector3(transform.position.x, transform.position.y, CopperDepth);
             CopperBOOM.BOOM();
-            var obj = Instantiate(CopperBOOMPrefab, start_pos, Quaternion.identity) as GameObject;
+            var obj = Instantiate(CopperBOOMPrefab, start_pos, Quaternion.identity);
             CopperBOOM = obj.GetComponent<CopperEffect>();
             obj.SetActive(false);
         }

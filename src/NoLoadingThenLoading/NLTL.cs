@@ -16,7 +16,7 @@ namespace NoLoadingThenLoading
                 var obj = GameObject.Find(prefab.name);
                 if (obj == null)
                 {
-                    var go = Instantiate(prefab) as GameObject;
+                    var go = Instantiate(prefab);
                     // The clone is renamed so the name lookup finds it next time.
                     go.name = prefab.name;
                 }
