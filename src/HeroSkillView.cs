@@ -186,7 +186,7 @@ public class HeroSkillView : View
 		RectTransform re = ui.GetComponent<RectTransform>();
 		// SetParent keeps the world transform, so local z and scale are reset to fit the parent.
 		re.anchoredPosition3D = new Vector3(re.anchoredPosition3D.x,re.anchoredPosition3D.y,1);
-		re.localScale = new Vector3(1,1,1);
+		re.localScale = Vector3.one;
 		HeroSkillUI huis = ui.GetComponent<HeroSkillUI>();
 		// Each panel subscribes to the static copper broadcast.
 		ck += huis.UpHeroCopper;

@@ -12,7 +12,7 @@ public class SkillButtonUI : MonoBehaviour {
     public Image ETA;
     public Text CDText;
     
-    private static UnityEngine.Color show = new UnityEngine.Color(1f,1f,1f,1f);
+    private static UnityEngine.Color show = UnityEngine.Color.white;
     private static UnityEngine.Color hide = new UnityEngine.Color(1f,1f,1f,0f);
 
     public Action<string> onclick;

@@ -15,8 +15,8 @@ namespace MainScene
 		private PartnerConfig.PartnerConfig _pc;
 		int loglevel = 0;
 		double logcopper = 0;
-		static Color hide_color = new Color (0, 0, 0, 0);
-		static Color show_color = new Color(1, 1, 1, 1);
+		static Color hide_color = Color.clear;
+		static Color show_color = Color.white;
 		static Color death_color = new Color(1, 0.6f, 0.6f, 0.6f);
 		#region UI
 		public Button BuyAndUplevel;

@@ -145,7 +145,7 @@ namespace MainScene
             // Z is forced to 1 and scale to 1, because reparenting an instantiated UI object can
             // keep a stray depth and scale.
             rect.anchoredPosition3D = new Vector3(rect.anchoredPosition3D.x, rect.anchoredPosition3D.y, 1);
-            rect.localScale = new Vector3(1, 1, 1);
+            rect.localScale = Vector3.one;
             PartnerUI partner = obj.GetComponent<PartnerUI>();
             UpHeroCopperEvent += partner.UpHeroCopper;
 

@@ -105,7 +105,7 @@ namespace MainScene
             obj.transform.SetParent(transform);
             RectTransform rect = obj.GetComponent<RectTransform>();
             rect.anchoredPosition3D = new Vector3(rect.anchoredPosition3D.x, rect.anchoredPosition3D.y, 1);
-            rect.localScale = new Vector3(1, 1, 1);
+            rect.localScale = Vector3.one;
             QuakeUI quake = obj.GetComponent<QuakeUI>();
             suir.ResetDef();
             return quake;
