@@ -18,7 +18,7 @@ public class HeroSkillMediator:Mediator
 	[Inject]
 	public HeroSkillSignal hero_skill_signal{get;set;}
 	[Inject]
-	public RewardSignal rsignal{get;set;}
+	public RewardSignal rewardSignal{get;set;}
 	/// <summary>
 	/// Last hero level drawn. Starting at 0 lets the first heartbeat redraw unless the level is
 	/// already 0.
@@ -39,7 +39,7 @@ public class HeroSkillMediator:Mediator
 		{
 			UpdateSkillInfo(GameEvent.SkillEvent.Refresh,s);
 		}
-		rsignal.AddListener(DelayUpdataCopper);
+		rewardSignal.AddListener(DelayUpdateCopper);
 		this.hero_skill_signal.AddListener(UpdateSkillInfo);
 		view.upevent.AddListener(Bubble);
 		// OnRemove must pass the same interval and delegate, or the loop keeps calling into a
@@ -49,7 +49,7 @@ public class HeroSkillMediator:Mediator
 		
 	public override void OnRemove ()
 	{
-		rsignal.RemoveListener(DelayUpdataCopper);
+		rewardSignal.RemoveListener(DelayUpdateCopper);
 		this.hero_skill_signal.RemoveListener(UpdateSkillInfo);
 		view.upevent.RemoveListener(Bubble);
 		Heartbeat.DelLoop(100,UpdateHeroInfo);
@@ -88,7 +88,7 @@ public class HeroSkillMediator:Mediator
 	}
 
 	//再增加点余额更新时间
-	private void DelayUpdataCopper(string event_type,double reward)
+	private void DelayUpdateCopper(string event_type,double reward)
 	{
 		if(event_type == GameEvent.REWARD_COPPERS)
 		{

@@ -22,7 +22,7 @@ public class HeroSkillView : View
 
 	
 	private List<string> all_skill_id = new List<string>();
-	private IHeroSkillStatusModel skill_mode;
+	private IHeroSkillStatusModel skill_model;
 
 	public Signal<GameEvent.SkillEvent,string> upevent = new Signal<GameEvent.SkillEvent,string>();
 
@@ -30,27 +30,27 @@ public class HeroSkillView : View
 	//终极的实例化版主动方法
 	private static event Action<double> UpHeroCopperEvent
 	{
-		add { ck += value; }
-		remove { ck -= value; }
+		add { upHeroCopperHandlers += value; }
+		remove { upHeroCopperHandlers -= value; }
 	}
-	private static Action<double> ck;
+	private static Action<double> upHeroCopperHandlers;
 
 	private Dictionary<string,int> skill_level_dic;
 
-	public void init(IHeroModel hero, IHeroSkillStatusModel skill_mode, Dictionary<string,int> skillLevel)
+	public void init(IHeroModel hero, IHeroSkillStatusModel skill_model, Dictionary<string,int> skillLevel)
 	{
 		ui_list = new Dictionary<string,HeroSkillUI>();
         SkillButtonUI[] skillbuttons;
 		suir = GetComponent<ScrollUIReset>();
         skill_button = new Dictionary<string,SkillButtonUI>();
-		this.skill_mode = skill_mode;
+		this.skill_model = skill_model;
 
 
 		skillbuttons = SkillButton.GetComponentsInChildren<SkillButtonUI>();
 			int i = 0;
 			// A button is paired with the skill id at the same index. Ids beyond the number of
 			// buttons get a panel but no button.
-			foreach(string id in skill_mode.AllSkillId)
+			foreach(string id in skill_model.AllSkillId)
 			{
 			all_skill_id.Add(id);
 			if(i<skillbuttons.Length)
@@ -67,15 +67,15 @@ public class HeroSkillView : View
 			// This keeps a reference to the caller's dictionary, not a copy, so later writes here
 			// change the hero model's levels.
 			skill_level_dic = skillLevel;
-		this.UpdateSkills(hero,this.skill_mode,skillLevel);
-		StartCoroutine(this.UpdateAllSkillStatic());
+		this.UpdateSkills(hero,this.skill_model,skillLevel);
+		StartCoroutine(this.UpdateAllSkillStatus());
 	}
 
 	/// <summary>
 	/// Runs until the view is destroyed. Every fixed step it re-applies every skill's level, and
 	/// unlearned skills pass -1.
 	/// </summary>
-	private IEnumerator UpdateAllSkillStatic()
+	private IEnumerator UpdateAllSkillStatus()
 	{
 		while(true)
 		{
@@ -83,34 +83,34 @@ public class HeroSkillView : View
 			{
 				if(skill_level_dic.ContainsKey(all_skill_id[i]))
 				{
-					skill_mode.Refresh(all_skill_id[i],skill_level_dic[all_skill_id[i]]);
+					skill_model.Refresh(all_skill_id[i],skill_level_dic[all_skill_id[i]]);
 				}
 				else
 				{
-					skill_mode.Refresh(all_skill_id[i],-1);	
+					skill_model.Refresh(all_skill_id[i],-1);	
 				}
 			}
 			yield return new WaitForFixedUpdate();
 		}
 	}
 
-	public void UpdateSkills(IHeroModel hero, IHeroSkillStatusModel skill_mode, Dictionary<string,int> skillLevel)
+	public void UpdateSkills(IHeroModel hero, IHeroSkillStatusModel skill_model, Dictionary<string,int> skillLevel)
 	{
 		// newUI guards against re-entry while panels are being created.
 		if(!newUI)
     	{
 			newUI = true;
-		foreach(string id in skill_mode.AllSkillId)
+		foreach(string id in skill_model.AllSkillId)
 		{
 			if(ui_list.ContainsKey(id))
 			{
                 if (skillLevel.ContainsKey(id))
                 {
-                    ui_list[id].SetSkillID(id, skillLevel[id], hero, skill_mode);
+                    ui_list[id].SetSkillID(id, skillLevel[id], hero, skill_model);
                 }
                 else
                 {
-                    ui_list[id].SetSkillID(id, 0,hero,skill_mode);
+                    ui_list[id].SetSkillID(id, 0,hero,skill_model);
                 }
 			}
 			else
@@ -118,7 +118,7 @@ public class HeroSkillView : View
 				// New panels always start at level 0. The learned level arrives later through
 				// UpdateSkill.
 				HeroSkillUI ui = MakeUIPlane();
-                ui.SetSkillID(id, 0,hero,skill_mode);
+                ui.SetSkillID(id, 0,hero,skill_model);
                 ui.onclick = (GameEvent.SkillEvent e,string i) => 
 				{
 					upevent.Dispatch(e,i);
@@ -131,18 +131,18 @@ public class HeroSkillView : View
 		}
 	}
 
-	public void UpdateSkill(int skill_level,string id, IHeroModel hero, IHeroSkillStatusModel skill_mode)
+	public void UpdateSkill(int skill_level,string id, IHeroModel hero, IHeroSkillStatusModel skill_model)
 	{
 		if(ui_list.ContainsKey(id))
 		{
-			ui_list[id].SetSkillID(id, skill_level,hero,skill_mode);
+			ui_list[id].SetSkillID(id, skill_level,hero,skill_model);
 			// Button info and the stored level change only for learned skills (level above 0);
 			// a skill beyond the number of buttons has no button to update.
 			if(skill_level>0)
 				{
 				if(skill_button.ContainsKey(id))
 				{
-					skill_button[id].UpdateSkillInfo(skill_mode,id);
+					skill_button[id].UpdateSkillInfo(skill_model,id);
 				}
 				skill_level_dic[id] = skill_level;
 			}
@@ -151,10 +151,10 @@ public class HeroSkillView : View
 
 	public static void UpHeroCopper(double copper)
 	{
-		// ck is null until the first panel is created.
-		if(ck != null)
+		// upHeroCopperHandlers is null until the first panel is created.
+		if(upHeroCopperHandlers != null)
 		{
-			ck(copper);
+			upHeroCopperHandlers(copper);
 		}
 	}
 
@@ -183,15 +183,15 @@ public class HeroSkillView : View
 	{
 		GameObject ui = GameObject.Instantiate<GameObject>(HeroSkillUIPrefab);
 		ui.transform.SetParent(this.transform);
-		RectTransform re = ui.GetComponent<RectTransform>();
+		RectTransform rect = ui.GetComponent<RectTransform>();
 		// SetParent keeps the world transform, so local z and scale are reset to fit the parent.
-		re.anchoredPosition3D = new Vector3(re.anchoredPosition3D.x,re.anchoredPosition3D.y,1);
-		re.localScale = Vector3.one;
-		HeroSkillUI huis = ui.GetComponent<HeroSkillUI>();
+		rect.anchoredPosition3D = new Vector3(rect.anchoredPosition3D.x,rect.anchoredPosition3D.y,1);
+		rect.localScale = Vector3.one;
+		HeroSkillUI skillUI = ui.GetComponent<HeroSkillUI>();
 		// Each panel subscribes to the static copper broadcast.
-		ck += huis.UpHeroCopper;
+		upHeroCopperHandlers += skillUI.UpHeroCopper;
 		suir.ResetDef();
-		return huis;
+		return skillUI;
 	}
 
 	/// <summary>
@@ -202,7 +202,7 @@ public class HeroSkillView : View
 		base.OnDestroy();
 		foreach(HeroSkillUI ui in ui_list.Values)
 		{
-			ck -= ui.UpHeroCopper;
+			upHeroCopperHandlers -= ui.UpHeroCopper;
 		}
 	}
 }

@@ -18,7 +18,7 @@ public class InfoMediator : Mediator {
     public InfoView view { get; set; }
         
     [Inject]
-    public DamageSignal ds { get; set; }
+    public DamageSignal damageSignal { get; set; }
 
     private double countDamage;
 
@@ -30,13 +30,13 @@ public class InfoMediator : Mediator {
 		countDamage = 0;
 		AveDPS = 0;
 
-		ds.AddListener(UpDamage);
+		damageSignal.AddListener(UpDamage);
 		Heartbeat.AddLoop(1000,DamageCount);
 	}
 
 	public override void OnRemove ()
 	{
-		ds.RemoveListener(UpDamage);
+		damageSignal.RemoveListener(UpDamage);
 		Heartbeat.DelLoop(1000,DamageCount);
 	}
 

@@ -22,12 +22,12 @@ public class JoysticModules : MonoBehaviour, IPointerDownHandler, IDragHandler, 
     private RectTransform rectTransform;
     private Tween backTween;
 
-    private Vector2 oldPosition;
+    private Vector2 direction;
     #endregion
     void Start()
     {
         rectTransform = GetComponent<RectTransform>();
-        oldPosition = Vector2.zero;
+        direction = Vector2.zero;
     }
     /// <summary>
     /// Subscribers get the current direction every frame, including zero while idle.
@@ -36,7 +36,7 @@ public class JoysticModules : MonoBehaviour, IPointerDownHandler, IDragHandler, 
     {
         if (DragHandlerList != null)
         {
-            DragHandlerList(oldPosition);
+            DragHandlerList(direction);
         }
     }
 
@@ -60,12 +60,12 @@ public class JoysticModules : MonoBehaviour, IPointerDownHandler, IDragHandler, 
                 // Inside TriggerRadius the stick counts as idle, giving a dead zone.
                 if (offset.magnitude < TriggerRadius)
                 {
-                    oldPosition = Vector2.zero;
+                    direction = Vector2.zero;
                 }
                 else
                 {
                     // Direction scaled to 0..1; example: Radius 30, offset 15 gives length 0.5.
-                    oldPosition = offset.normalized * (offset.magnitude / Radius);
+                    direction = offset.normalized * (offset.magnitude / Radius);
                 }
             }
         }
@@ -121,13 +121,13 @@ public class JoysticModules : MonoBehaviour, IPointerDownHandler, IDragHandler, 
     /// </summary>
     public void OnEndDrag(PointerEventData data)
     {
-        oldPosition = Vector2.zero;
+        direction = Vector2.zero;
         BackAni();
     }
 
     public void OnPointerUp(PointerEventData data)
     {
-        oldPosition = Vector2.zero;
+        direction = Vector2.zero;
         BackAni();
     }
 

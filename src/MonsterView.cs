@@ -81,7 +81,7 @@ public class MonsterView : View {
         challengeBossButton.gameObject.SetActive(true);
         // The listener is added one frame later. Hide removes all listeners, so repeated show and
         // hide cycles do not stack handlers.
-        this.StartCoroutine(derun(
+        this.StartCoroutine(delayRun(
             () => { 
                 challengeBossButton.onClick.AddListener(delegate () {
                     if (challengeBoss != null)
@@ -97,7 +97,7 @@ public class MonsterView : View {
     public void ShowOutChallengeBossBtn()
     {
         outChallengeBossButton.gameObject.SetActive(true);
-        this.StartCoroutine(derun(
+        this.StartCoroutine(delayRun(
             () => {
                 outChallengeBossButton.onClick.AddListener(delegate () {
                     if (outchallenge != null)
@@ -222,7 +222,7 @@ public class MonsterView : View {
         ClickEvent.ClickList -= onClick;
     }
 
-    private IEnumerator derun(Action ac)
+    private IEnumerator delayRun(Action ac)
     {
         yield return null;
         ac();

@@ -11,13 +11,13 @@ public class PartnerSkillInfo : MonoBehaviour {
 	public Text Name;
 	public Text Dic;
 	public Text OpenLevel;
-	static System.Action dn;
+	static System.Action downHandlers;
 	static event System.Action down {
 		add{
-			dn += value;
+			downHandlers += value;
 		}
 		remove{
-			dn -= value;
+			downHandlers -= value;
 		}
 	}
 	/// <summary>
@@ -25,10 +25,10 @@ public class PartnerSkillInfo : MonoBehaviour {
 	/// are currently active.
 	/// </summary>
 	void OnEnable() {
-		dn += UpDown;
+		downHandlers += UpDown;
 	}
 	void OnDisable() {
-		dn -= UpDown;
+		downHandlers -= UpDown;
 	}
 	void UpDown() {
 		this.gameObject.SetActive (false);
@@ -37,7 +37,7 @@ public class PartnerSkillInfo : MonoBehaviour {
 		this.gameObject.SetActive (true);
 	}
 	public static void Down() {
-		if(dn != null)dn ();
+		if(downHandlers != null)downHandlers ();
 	}
 
 	public void UpdateSkill(string name , string dic , string level,Sprite icon) {

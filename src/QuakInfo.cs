@@ -37,49 +37,49 @@ public class QuakInfo : MonoBehaviour {
         
         self.Name.text = qc.name;
         self.QuakDic.text = qc.description;
-        string Adic = string.Empty;
-        string Bdic = string.Empty;
+        string levelDic = string.Empty;
+        string nextLevelDic = string.Empty;
         foreach (QuakeConfig.Skill sk in qc.skill) {
             // Next-level text is built only below max; for value 10, upvalue 2, level 3 it shows
             // 16 while the current level shows 14.
             if (level > 0 && level- 1 < qc.max_level) {
                 float pv = sk.prop[0].value + sk.prop[0].upvalue * level;
-                Bdic += sk.name.Replace("{n}", pv.ToString())+",";
+                nextLevelDic += sk.name.Replace("{n}", pv.ToString())+",";
             }
             // Current-level text still builds at max_level + 1, so the panel keeps showing the
             // current effect at the cap.
             if (level > 0 && level - 1 <= qc.max_level) {
                 float pv = sk.prop[0].value + sk.prop[0].upvalue * (level - 1);
-                Adic += sk.name.Replace("{n}", pv.ToString())+",";
+                levelDic += sk.name.Replace("{n}", pv.ToString())+",";
             }
         }
-        if (Bdic.Length > 0) {
-            Bdic = Bdic.Substring(0, Bdic.Length -1);
+        if (nextLevelDic.Length > 0) {
+            nextLevelDic = nextLevelDic.Substring(0, nextLevelDic.Length -1);
         }
         if (LanguageSwitching.language == LanguageSwitching.Language.en_us) {
             if (level - 1 >= qc.max_level) {
-                Bdic = "Max Level";
+                nextLevelDic = "Max Level";
             }
         }
         if (LanguageSwitching.language == LanguageSwitching.Language.zh_cn) {
             if (level - 1 >= qc.max_level) {
-                Bdic = "已升到最大等级";
+                nextLevelDic = "已升到最大等级";
             }
         }
-        // Trailing comma is trimmed (the built list's, before the max-level text); when Adic is
+        // Trailing comma is trimmed (the built list's, before the max-level text); when levelDic is
         // empty LevelDic keeps its previous text.
-        if (Adic.Length > 0) {
-            Adic = Adic.Substring(0, Adic.Length -1);
-            self.LevelDic.text = Adic;
+        if (levelDic.Length > 0) {
+            levelDic = levelDic.Substring(0, levelDic.Length -1);
+            self.LevelDic.text = levelDic;
         }
         
         
-        if (Bdic != string.Empty) {
+        if (nextLevelDic != string.Empty) {
             if (LanguageSwitching.language == LanguageSwitching.Language.en_us) {
-                self.NextLevelDic.text = "Next Level:\n" + "  " + Bdic;
+                self.NextLevelDic.text = "Next Level:\n" + "  " + nextLevelDic;
             }
             if (LanguageSwitching.language == LanguageSwitching.Language.zh_cn) {
-                self.NextLevelDic.text = "下一级:\n" + "  " + Bdic;
+                self.NextLevelDic.text = "下一级:\n" + "  " + nextLevelDic;
             }
         } else {
             self.NextLevelDic.text = string.Empty;

@@ -27,8 +27,8 @@ public static class TexColored
 	private static Color Gray(Color col){
 		Vector3 v3 = new Vector3 (col.r, col.g, col.b);
 		// Rec. 601 luma weights: pure red (1,0,0) becomes gray 0.299.
-		float a = Vector3.Dot (v3, dotV);
-		return new Color(){a=col.a,r=a,g=a,b=a};
+		float gray = Vector3.Dot (v3, dotV);
+		return new Color(){a=col.a,r=gray,g=gray,b=gray};
 	}
 
 }

@@ -15,7 +15,7 @@ public class TouchMoveCamera : MonoBehaviour,IEventSystemHandler,IPointerDownHan
 
 	private RectTransform rectTransform;
 	private Vector3 defPos; 
-	private Vector2 logTochPos;
+	private Vector2 logTouchPos;
 	private float move;
 	// Use this for initialization
 	void Start () {
@@ -23,17 +23,17 @@ public class TouchMoveCamera : MonoBehaviour,IEventSystemHandler,IPointerDownHan
 		rectTransform = GetComponent<RectTransform>();
 	}
 
-	void Move(Vector2 moveTochPos){
+	void Move(Vector2 moveTouchPos){
 		if(LockAxis == Axis.X){
 			// Negated so the camera moves against the finger. With 0.01, a 100-unit drag gives 1
 			// world unit.
-			move = (moveTochPos - logTochPos).x * Magnification * - 1f;
+			move = (moveTouchPos - logTouchPos).x * Magnification * - 1f;
 		}
 		if(LockAxis == Axis.Z){
 			// The Z axis follows the vertical drag.
-			move = (moveTochPos - logTochPos).y * Magnification * - 1f;
+			move = (moveTouchPos - logTouchPos).y * Magnification * - 1f;
 		}
-		logTochPos = moveTochPos;
+		logTouchPos = moveTouchPos;
 	}
 
 	// Update is called once per frame
@@ -85,7 +85,7 @@ public class TouchMoveCamera : MonoBehaviour,IEventSystemHandler,IPointerDownHan
 
 	public void OnPointerDown(PointerEventData data){
 		// Reset on press so a new drag starts from a zero delta instead of jumping.
-		logTochPos = GetOffset(data) + rectTransform.anchoredPosition;
+		logTouchPos = GetOffset(data) + rectTransform.anchoredPosition;
 	}
 
 	public void OnDrag(PointerEventData data){

@@ -5,17 +5,17 @@ public class Watchdog
 {
 	private bool feed;
 	private Timer t;
-	private Action fx;
+	private Action elapsedHandlers;
 	public event Action Elapsed
 	{
         add  {  
 			lock (this){  
-				fx += value;  
+				elapsedHandlers += value;  
 			}  
 		}
         remove  {  
 			lock (this){  
-				fx -= value;
+				elapsedHandlers -= value;
 			}  
 		}
 	}  
@@ -35,7 +35,7 @@ public class Watchdog
 			if(feed){
 				feed = false;
 			}else{
-				Action f = fx;
+				Action f = elapsedHandlers;
 				if(f != null) {
 					f();
 				}

@@ -526,7 +526,7 @@ public class ComponentTests
 		// Showing the offered 13101 again replaces its row.
 		PartnersUIView rows = GameObject.Find("Canvas/Partners/List").GetComponent<PartnersUIView>();
 		int count = rows.transform.childCount;
-		rows.ShowNoBuyParteners(partners.GetPartnerConfigById("13101"));
+		rows.ShowNoBuyPartners(partners.GetPartnerConfigById("13101"));
 		EngineHost.Frame();
 		Assert.Equal(count, rows.transform.childCount);
 		// An open partner missing from the model does not stop the poll that files partners.

@@ -159,17 +159,17 @@ namespace MainScene
 		/// </summary>
 		public double multiUpMoney(int i)
 		{
-			double endub = Math.Exp(0.0745 * level);
-			double accted = Math.Exp(0.0745 * (level +1));
-			double Q = accted / endub;
+			double levelFactor = Math.Exp(0.0745 * level);
+			double nextLevelFactor = Math.Exp(0.0745 * (level +1));
+			double Q = nextLevelFactor / levelFactor;
 
 			double P = 0;
 
 			// The Q == 1 branch avoids dividing by zero when the ratio collapses to one.
 			if(Q != 1) 
-				P = (endub - endub * Math.Pow(Q,i))/(1 - Q);
+				P = (levelFactor - levelFactor * Math.Pow(Q,i))/(1 - Q);
 			else
-				P = endub * i;
+				P = levelFactor * i;
 			return 5 * P;
 		}
 

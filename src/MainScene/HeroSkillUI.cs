@@ -22,7 +22,7 @@ namespace MainScene
         private string skill_id;
         private int skill_level;
         private IHeroModel hero;
-        private IHeroSkillStatusModel skill_mode;
+        private IHeroSkillStatusModel skill_model;
 
         public System.Action<GameEvent.SkillEvent,string> onclick { get; set; }
         void Start()
@@ -86,14 +86,14 @@ namespace MainScene
         /// below price.Count shows the upgrade price, and anything else shows max level. A free
         /// skill (price[0] == 0) then overrides the text as a "Use" button.
         /// </summary>
-        public void SetSkillID(string skill_id , int skill_level, IHeroModel hero , IHeroSkillStatusModel skill_mode) {
+        public void SetSkillID(string skill_id , int skill_level, IHeroModel hero , IHeroSkillStatusModel skill_model) {
             this.skill_id = skill_id;
             this.skill_level = skill_level;
-            this.skill_mode = skill_mode;
+            this.skill_model = skill_model;
             this.hero = hero;
             Icon.ShowTexture = "icon_" + this.skill_id;
-            Name.text = this.skill_mode.getSkillConfig(skill_id).name;
-            HeroSkillsConfig.Skill cfg = this.skill_mode.getSkillConfig(skill_id);
+            Name.text = this.skill_model.getSkillConfig(skill_id).name;
+            HeroSkillsConfig.Skill cfg = this.skill_model.getSkillConfig(skill_id);
             // The displayed value is startProperty + (level-1)*upleveladd. For example, start 5,
             // add 2 and level 4 give 11. Level 0 shows the same value as level 1.
             if (skill_level <= 1)
@@ -107,26 +107,26 @@ namespace MainScene
             {
                 // Prices above one million switch to scientific notation, so a long integer does
                 // not overflow the label.
-                if (this.skill_mode.getSkillConfig(skill_id).price[0] > 1000000) {
-                    Price.text = this.skill_mode.getSkillConfig(skill_id).price[0].ToString("#.##e+0");
+                if (this.skill_model.getSkillConfig(skill_id).price[0] > 1000000) {
+                    Price.text = this.skill_model.getSkillConfig(skill_id).price[0].ToString("#.##e+0");
                 }else {
-                    Price.text = this.skill_mode.getSkillConfig(skill_id).price[0].ToString();
+                    Price.text = this.skill_model.getSkillConfig(skill_id).price[0].ToString();
                 }    
                 if(LanguageSwitching.language == LanguageSwitching.Language.en_us){
-                    NextDic.text = "Open Leve:" + this.skill_mode.getSkillConfig(skill_id).openlevel;
+                    NextDic.text = "Open Leve:" + this.skill_model.getSkillConfig(skill_id).openlevel;
                 }
                 if(LanguageSwitching.language == LanguageSwitching.Language.zh_cn){
-                    NextDic.text = "开放等级:"+ this.skill_mode.getSkillConfig(skill_id).openlevel;
+                    NextDic.text = "开放等级:"+ this.skill_model.getSkillConfig(skill_id).openlevel;
                 }
                 // An unbought skill shows level 1, which is the level it will have once bought.
                 Level.text = string.Empty + 1;
             }
-            else if (skill_level < this.skill_mode.getSkillConfig(skill_id).price.Count)
+            else if (skill_level < this.skill_model.getSkillConfig(skill_id).price.Count)
             {
-                if (this.skill_mode.getSkillConfig(skill_id).price[skill_level] > 1000000) {
-                    Price.text = this.skill_mode.getSkillConfig(skill_id).price[skill_level].ToString("#.##e+0");
+                if (this.skill_model.getSkillConfig(skill_id).price[skill_level] > 1000000) {
+                    Price.text = this.skill_model.getSkillConfig(skill_id).price[skill_level].ToString("#.##e+0");
                 }else {
-                    Price.text = this.skill_mode.getSkillConfig(skill_id).price[skill_level].ToString();    
+                    Price.text = this.skill_model.getSkillConfig(skill_id).price[skill_level].ToString();    
                 }    
                 
                 string str = string.Empty;
@@ -162,7 +162,7 @@ namespace MainScene
             }
             // This runs after the level branches and overwrites their price and label. If price is
             // empty, price[0] throws before this point.
-            if (this.skill_mode.getSkillConfig(skill_id).price[0] == 0) {
+            if (this.skill_model.getSkillConfig(skill_id).price[0] == 0) {
 
                 Price.text = string.Empty;
 
@@ -170,9 +170,9 @@ namespace MainScene
                     NextDic.text = "Use";
                     // Until the hero reaches openlevel, the price label shows the unlock level
                     // instead of a price.
-                    if (hero.level < this.skill_mode.getSkillConfig(skill_id).openlevel)
+                    if (hero.level < this.skill_model.getSkillConfig(skill_id).openlevel)
                     {
-                        Price.text = "Open Leve:" +this.skill_mode.getSkillConfig(skill_id).openlevel;
+                        Price.text = "Open Leve:" +this.skill_model.getSkillConfig(skill_id).openlevel;
                     }
                 }
                 
@@ -185,9 +185,9 @@ namespace MainScene
                     {
                         Level_Dic.enabled = false;
                     }
-                    if (hero.level < this.skill_mode.getSkillConfig(skill_id).openlevel)
+                    if (hero.level < this.skill_model.getSkillConfig(skill_id).openlevel)
                     {
-                        Price.text = "开放等级:" +this.skill_mode.getSkillConfig(skill_id).openlevel;
+                        Price.text = "开放等级:" +this.skill_model.getSkillConfig(skill_id).openlevel;
                     }
                 }
                 // This re-enables the button that the max-level branch may have just disabled.
@@ -203,9 +203,9 @@ namespace MainScene
             }
         }
         public void ShowSkillInfo () {
-            if (skill_mode != null)
+            if (skill_model != null)
             {
-                SkillInfo.Show(skill_mode.getSkillConfig(skill_id), skill_level);
+                SkillInfo.Show(skill_model.getSkillConfig(skill_id), skill_level);
             }
         }
 
@@ -216,7 +216,7 @@ namespace MainScene
         public void UpHeroCopper(double copper) {
             // This first block is always overridden by the second one, which tests the same
             // openlevel condition plus price and max level.
-            if (hero.level >= skill_mode.getSkillConfig (skill_id).openlevel) {
+            if (hero.level >= skill_model.getSkillConfig (skill_id).openlevel) {
                 if (!BuyAndUplevel.interactable) {
                     BuyAndUplevel.interactable = true;
                 }    
@@ -226,8 +226,8 @@ namespace MainScene
                 }
             }    
 
-            if (skill_level < skill_mode.getSkillConfig(skill_id).price.Count && hero.level >= skill_mode.getSkillConfig (skill_id).openlevel) {
-                if (copper >= skill_mode.getSkillConfig(skill_id).price[skill_level])
+            if (skill_level < skill_model.getSkillConfig(skill_id).price.Count && hero.level >= skill_model.getSkillConfig (skill_id).openlevel) {
+                if (copper >= skill_model.getSkillConfig(skill_id).price[skill_level])
                 {
                     if (!BuyAndUplevel.interactable) {
                         BuyAndUplevel.interactable = true;

@@ -11,6 +11,6 @@ namespace MainScene
 		Dictionary<string, DateTime> logEndTime { get; }
 
 		bool PropsStatus(string id);
-		void SyncServerData(IPropsMode hm);
+		void SyncServerData(IPropsMode pm);
 	}
 }

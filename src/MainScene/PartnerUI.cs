@@ -55,15 +55,15 @@ namespace MainScene
 		{
 			skillList = new List<Image>();
 			skillopenList = new Dictionary<Image, Text>();
-			Image[] temps = miniSkillList.GetComponentsInChildren<Image>();
-			for (int i = 0; i < temps.Length; i++)
+			Image[] images = miniSkillList.GetComponentsInChildren<Image>();
+			for (int i = 0; i < images.Length; i++)
 			{
-				temps[i].color = hide_color;
-				skillList.Add(temps[i]);
-				Text t = temps[i].GetComponentInChildren<Text>();
+				images[i].color = hide_color;
+				skillList.Add(images[i]);
+				Text t = images[i].GetComponentInChildren<Text>();
 				if (t != null)
 				{
-					skillopenList[temps[i]] = t;
+					skillopenList[images[i]] = t;
 					t.text = string.Empty;
 				}
 			}

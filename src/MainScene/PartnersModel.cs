@@ -301,16 +301,16 @@ namespace MainScene
 			/// </summary>
 			public double multiUpMoney(int i)
 			{
-				double endub = Math.Exp(0.0723205 * resetlevel);
-				double accted = Math.Exp(0.0723205 * (resetlevel +1));
-				double Q = accted / endub;
+				double levelFactor = Math.Exp(0.0723205 * resetlevel);
+				double nextLevelFactor = Math.Exp(0.0723205 * (resetlevel +1));
+				double Q = nextLevelFactor / levelFactor;
 
 				double P = 0;
 
 				if(Q != 1) 
-					P = (endub - endub * Math.Pow(Q,i))/(1 - Q);
+					P = (levelFactor - levelFactor * Math.Pow(Q,i))/(1 - Q);
 				else
-					P = endub * i;
+					P = levelFactor * i;
 				return startPrice * P;
 			}
 

@@ -76,11 +76,11 @@ namespace MainScene
                 if (hero_model.openPartners.Contains(prc.id))
                 {
                     if (hero_model.alivePartners.Contains(prc.id))
-                        view.ShowPlayerParteners(pm.GetPlayerPartner(prc.id), prc);
+                        view.ShowPlayerPartners(pm.GetPlayerPartner(prc.id), prc);
                     else if (hero_model.deathPartners.Contains(prc.id))
-                        view.ShowPlayerParteners(pm.GetPlayerPartner(prc.id), prc);
+                        view.ShowPlayerPartners(pm.GetPlayerPartner(prc.id), prc);
                     else
-                        view.ShowNoBuyParteners(prc);
+                        view.ShowNoBuyPartners(prc);
                 }
                 else noopenList.Enqueue(prc);
             }
@@ -127,7 +127,7 @@ namespace MainScene
             if (noopenList.Count > 0)
             {
                 PartnerConfig.PartnerConfig pc = noopenList.Dequeue();
-                view.ShowNoBuyParteners(pc);
+                view.ShowNoBuyPartners(pc);
                 logpar=pc.id;
             }
         }
@@ -149,7 +149,7 @@ namespace MainScene
             {
                 IPartners temp = pm.GetPlayerPartner(id);
                 if (temp != null)
-                    view.ShowPlayerParteners(temp, pm.GetPartnerConfigById(id));
+                    view.ShowPlayerPartners(temp, pm.GetPartnerConfigById(id));
 
                 // Only the last revealed partner is checked, so at most one new partner is
                 // revealed per Refresh.

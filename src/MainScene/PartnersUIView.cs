@@ -26,7 +26,7 @@ namespace MainScene
             ui_list = new Dictionary<string, PartnerUI>();
             suir = GetComponent<ScrollUIReset>();
         }
-        object lo = new object();
+        object lockobj = new object();
 
         /// <summary>
         /// Every panel created by MakeUIPlane subscribes here; Reset unsubscribes them before
@@ -38,9 +38,9 @@ namespace MainScene
         /// 显示玩家可见的
         /// </summary>
         /// <param name="pr"></param>
-        public void ShowPlayerParteners(IPartners pr, PartnerConfig.PartnerConfig pc)
+        public void ShowPlayerPartners(IPartners pr, PartnerConfig.PartnerConfig pc)
         {
-            lock (lo)
+            lock (lockobj)
             {
                 if (this.UIPlane != null)
                 {
@@ -48,11 +48,11 @@ namespace MainScene
                         ui_list[pr.id].UpdatePartners(pr, pc);
                     else
                     {
-                        PartnerUI UIplane = MakeUIPlane();
+                        PartnerUI panel = MakeUIPlane();
 
-                        UIplane.UpdatePartners(pr, pc);
+                        panel.UpdatePartners(pr, pc);
 
-                        ui_list[pr.id] = UIplane;
+                        ui_list[pr.id] = panel;
                     }
                     // The callback is set again on every update, so existing panels also always
                     // route clicks to clickSignal.
@@ -64,15 +64,15 @@ namespace MainScene
         /// 显示玩家不可见的
         /// </summary>
         /// <param name="pc"></param>
-        public void ShowNoBuyParteners(PartnerConfig.PartnerConfig pc)
+        public void ShowNoBuyPartners(PartnerConfig.PartnerConfig pc)
         {
             if (this.UIPlane != null)
             {
-                PartnerUI UIplane = MakeUIPlane();
+                PartnerUI panel = MakeUIPlane();
 
-                UIplane.ShowBuy(pc);
+                panel.ShowBuy(pc);
 
-                lock (lo)
+                lock (lockobj)
                 {
                     // An existing panel for this id is unsubscribed and destroyed, as Reset does,
                     // before the new one replaces it.
@@ -81,7 +81,7 @@ namespace MainScene
                         UpHeroCopperEvent -= ui_list[pc.id].UpHeroCopper;
                         Destroy(ui_list[pc.id].gameObject);
                     }
-                    ui_list[pc.id] = UIplane;
+                    ui_list[pc.id] = panel;
                     ui_list[pc.id].callback = onClick;
                 }
             }
@@ -98,18 +98,18 @@ namespace MainScene
         /// </summary>
         public void Reset()
         {
-            lock(lo)
+            lock(lockobj)
             {
                 // Keys are copied first because the dictionary cannot be changed while it is being
                 // enumerated.
-                List<string> values = new List<string>();
+                List<string> keys = new List<string>();
 
                 foreach (var item in ui_list.Keys)
                 {
-                    values.Add(item);
+                    keys.Add(item);
                 }
                 
-                foreach (var item in values)
+                foreach (var item in keys)
                 {
                     if (ui_list.ContainsKey(item))
                     {

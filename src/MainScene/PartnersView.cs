@@ -9,7 +9,7 @@ namespace MainScene
     {
         private Dictionary<string, PartnerAnim> mapPartner;
         private Dictionary<string, Coroutine> partnerAttackloop; 
-        object lo = new object();
+        object lockobj = new object();
         public void init()
         {
             mapPartner = new Dictionary<string, PartnerAnim>();
@@ -66,7 +66,7 @@ namespace MainScene
         /// <param name="oncomplete"></param>
         public void RunAttackLoop(float time, string id, Action oncomplete)
         {
-            lock (lo)
+            lock (lockobj)
             {
                 if (!partnerAttackloop.ContainsKey(id))
                 {
@@ -87,7 +87,7 @@ namespace MainScene
         /// <param name="id"></param>
         public void StopAttackLoop(string id)
         {
-            lock (lo)
+            lock (lockobj)
             {
                 if (partnerAttackloop.ContainsKey(id))
                 {
@@ -99,16 +99,16 @@ namespace MainScene
 
         public void StopAllAttackLoop()
         {
-            lock (lo)
+            lock (lockobj)
             {
-                List<string> s = new List<string>();
+                List<string> keys = new List<string>();
 
                 foreach (var item in partnerAttackloop.Keys)
                 {
-                    s.Add(item);
+                    keys.Add(item);
                 }
 
-                foreach (var item in s)
+                foreach (var item in keys)
                 {
                     mapPartner[item].Show = false;
                     mapPartner[item].Death = false;

@@ -47,11 +47,11 @@ namespace MainScene
 			return false;
 		}
 
-		public void SyncServerData(IPropsMode hm)
+		public void SyncServerData(IPropsMode pm)
 		{
 			// Replaces the shared dictionary with the server's instance, then re-applies each
 			// item's effect.
-			slogEndTime = hm.logEndTime;
+			slogEndTime = pm.logEndTime;
 			foreach(string id in logEndTime.Keys)
 			{
 				Result(id);

@@ -44,13 +44,13 @@ namespace MainScene {
                 if (BuyNumber != null) {
                     // Displayed count grows exponentially with BigCheckpoint: at 0 it shows 1892,
                     // at 10 about 1891.5 * e^4.688, roughly 205,500.
-                    var logic = 1891.5 * Math.Exp(0.4688 * this.monster.BigCheckpoint);
+                    var copper = 1891.5 * Math.Exp(0.4688 * this.monster.BigCheckpoint);
 
                     // Above one million the text switches to scientific notation to stay short.
-                    if (logic > 1000000)  {
-                        BuyNumber.text = Math.Round(logic).ToString("#.##e+0");
+                    if (copper > 1000000)  {
+                        BuyNumber.text = Math.Round(copper).ToString("#.##e+0");
                     } else {
-                        BuyNumber.text = Math.Round(logic).ToString();
+                        BuyNumber.text = Math.Round(copper).ToString();
                     }
                    
                 }
@@ -78,12 +78,12 @@ namespace MainScene {
                 if (Id == "16104" && PropsMode.slogEndTime.ContainsKey("16104")) {
                     var ts = PropsMode.slogEndTime["16104"] - DateTime.Now;
                     var ts_s = ts.TotalSeconds;
-                    var ts_log = Btn.GetComponentInChildren<Text>();
+                    var btnText = Btn.GetComponentInChildren<Text>();
                     if (ts_s > 0) {
                         Btn.interactable = false;
                     } else {
-                        if (ts_log != null) {
-                            ts_log.text = logBtnStr;
+                        if (btnText != null) {
+                            btnText.text = logBtnStr;
                         }
                         // Once expired it can be bought again, if the ingots cover the price.
                         if (hero.ingot >= Price) {
@@ -91,10 +91,10 @@ namespace MainScene {
                         }
                     }
 
-                    if (ts_log != null && ts_s > 0) {
+                    if (btnText != null && ts_s > 0) {
                         // Building a DateTime from the span's ticks lets it format mm:ss; the hours
                         // are the span's whole hours, so 24 hours or more do not wrap.
-                        ts_log.text = ((int)ts.TotalHours).ToString("00") + new DateTime(ts.Ticks).ToString("\\:mm\\:ss");
+                        btnText.text = ((int)ts.TotalHours).ToString("00") + new DateTime(ts.Ticks).ToString("\\:mm\\:ss");
                     }
                 }
             }

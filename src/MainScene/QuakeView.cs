@@ -55,7 +55,7 @@ namespace MainScene
             {
                 Button getQuakeButton = GetQuakeUIPlane.GetComponentInChildren<Button>();
                 Text getPriceText = getQuakeButton.GetComponentInChildren<Text>();
-                Text holahText = GetQuakeUIPlane.GetComponentInChildren<Text>();
+                Text holdText = GetQuakeUIPlane.GetComponentInChildren<Text>();
 
                 // A price of -1 means nothing is left to draw, so the button is disabled and its
                 // label cleared.
@@ -64,9 +64,9 @@ namespace MainScene
                     // Only English and Chinese set the texts; with any other language the labels
                     // keep their previous contents.
                     if(LanguageSwitching.language==LanguageSwitching.Language.en_us)
-                        holahText.text = "Hold Holy:" +buybit.ToString();
+                        holdText.text = "Hold Holy:" +buybit.ToString();
                     if(LanguageSwitching.language==LanguageSwitching.Language.zh_cn)
-                        holahText.text = "持有圣物:" + buybit.ToString();
+                        holdText.text = "持有圣物:" + buybit.ToString();
 
                     getQuakeButton.interactable = false;
                     getPriceText.text = string.Empty;
@@ -75,13 +75,13 @@ namespace MainScene
                 {
                   if(LanguageSwitching.language ==LanguageSwitching.Language.en_us)
                     {
-                        holahText.text = "Hold Holy:" + buybit.ToString();
+                        holdText.text = "Hold Holy:" + buybit.ToString();
                         getPriceText.text = "Get :" + getPrice.ToString();
                     }
 
                   if(LanguageSwitching.language ==LanguageSwitching.Language.zh_cn)
                     {
-                        holahText.text = "持有圣物:" + buybit.ToString();
+                        holdText.text = "持有圣物:" + buybit.ToString();
                         getPriceText.text = "抽取神器:" + getPrice.ToString();
                     }                                                            
                     // Listeners are removed first because this method runs on every refresh and

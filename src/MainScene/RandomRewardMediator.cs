@@ -10,7 +10,7 @@ namespace MainScene
         [Inject]
         public RandomRewardView view { get; set; }
         [Inject]
-        public RewardSignal rewar { get; set; }
+        public RewardSignal rewardSignal { get; set; }
         [Inject]
         public IMonsterModel mmodel { get; set; }
         
@@ -29,7 +29,7 @@ namespace MainScene
         {                             
             // The reward grows exponentially with BigCheckpoint: 4.2035 at 0, about 6.7 at 1, and
             // about 43 at 5.
-            rewar.Dispatch(GameEvent.REWARD_COPPERS, 4.2035*Math.Exp(0.4637*mmodel.BigCheckpoint));          
+            rewardSignal.Dispatch(GameEvent.REWARD_COPPERS, 4.2035*Math.Exp(0.4637*mmodel.BigCheckpoint));          
         }
         
     }

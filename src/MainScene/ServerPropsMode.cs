@@ -22,7 +22,7 @@ namespace MainScene
 			return false;
 		}
 
-		public void SyncServerData(IPropsMode hm)
+		public void SyncServerData(IPropsMode pm)
 		{
 		}
 	}

@@ -89,7 +89,7 @@ namespace MainScene
                 // Displayed damage includes the buff, e.g. a buff of 0.2 shows 1000 damage as
                 // 1200.
                 double damage = _hero.damage * (1 + GlobalProperty.GetBuff("17201"));
-                double next_damge = _hero.next_damage * (1 + GlobalProperty.GetBuff("17201"));
+                double next_damage = _hero.next_damage * (1 + GlobalProperty.GetBuff("17201"));
                 // The format choice tests the raw damage, while the shown number is the buffed
                 // one.
                 if (_hero.damage > 1000000)
@@ -99,11 +99,11 @@ namespace MainScene
                     // the old text.
                     if (LanguageSwitching.language == LanguageSwitching.Language.en_us)
                     {
-                        HeroNextDPS.text = "Next level +" + (next_damge - damage).ToString("#.##e+0");
+                        HeroNextDPS.text = "Next level +" + (next_damage - damage).ToString("#.##e+0");
                     }
                     if (LanguageSwitching.language == LanguageSwitching.Language.zh_cn)
                     {
-                        HeroNextDPS.text = "下一级 +" + (next_damge - damage).ToString("#.##e+0");
+                        HeroNextDPS.text = "下一级 +" + (next_damage - damage).ToString("#.##e+0");
                     }
                 }
                 else
@@ -111,11 +111,11 @@ namespace MainScene
                     HeroDPS.text = Math.Round(damage).ToString();
                     if (LanguageSwitching.language == LanguageSwitching.Language.en_us)
                     {
-                        HeroNextDPS.text = "Next level +" + Math.Round(next_damge - damage).ToString();
+                        HeroNextDPS.text = "Next level +" + Math.Round(next_damage - damage).ToString();
                     }
                     if (LanguageSwitching.language == LanguageSwitching.Language.zh_cn)
                     {
-                        HeroNextDPS.text = "下一级 +" + Math.Round(next_damge - damage).ToString();
+                        HeroNextDPS.text = "下一级 +" + Math.Round(next_damage - damage).ToString();
                     }
                 }
                 

@@ -34,16 +34,16 @@ namespace MainScene
 		public static event System.Action<GameObject, WMEvent, int> WindowsEvent{
 	        add  {  
 				lock (typeof(WindowManager)){  
-					fz += value;  
+					windowsEventHandlers += value;  
 				}  
 			}
 	        remove  {  
 				lock (typeof(WindowManager)){  
-					fz -= value;
+					windowsEventHandlers -= value;
 				}  
 			}
 		}  
-    	private static System.Action<GameObject, WMEvent, int> fz;
+    	private static System.Action<GameObject, WMEvent, int> windowsEventHandlers;
 		private System.Action<GameObject, WMEvent, int> onWindowsEvent;
 		public float AniTime = 0.2f;
 		public bool isShow = true;
@@ -85,7 +85,7 @@ namespace MainScene
 
 			// Every instance listens until it is destroyed. When another window in an exclusive
 			// group shows, this one hides.
-			fz += onWindowsEvent = (GameObject go, WMEvent wme, int group) => {
+			windowsEventHandlers += onWindowsEvent = (GameObject go, WMEvent wme, int group) => {
 				if(go == this.gameObject){
 					return;
 				}
@@ -97,7 +97,7 @@ namespace MainScene
 		}
 
 		void OnDestroy () {
-			fz -= onWindowsEvent;
+			windowsEventHandlers -= onWindowsEvent;
 		}
 
 		public void SwitchDisplay(){
@@ -112,8 +112,8 @@ namespace MainScene
 			if(isShow) return;
 			isShow = true;
 			// Raised before the subwindow shows, so other windows in the group start hiding first.
-			// fz is non-null once any Awake has run.
-			fz(this.gameObject, WMEvent.Show, Group);
+			// windowsEventHandlers is non-null once any Awake has run.
+			windowsEventHandlers(this.gameObject, WMEvent.Show, Group);
 
 			if(subw != null){
 				subw.Show();
