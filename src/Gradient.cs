@@ -47,7 +47,7 @@ public class Gradient : BaseVertexEffect
 
                 // Example: bottomY 0, topY 100, a vertex at y 25 gets 25% of the way from
                 // bottomColor to topColor.
-                uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex.position.y-bottomY) / uiElementHeight : 0); ;//用当前单个值渲染颜色
+                uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex.position.y-bottomY) / uiElementHeight : 0);//用当前单个值渲染颜色
 
                     vertexList[i] = uiVertex;//新处理上颜色后的数组
 
